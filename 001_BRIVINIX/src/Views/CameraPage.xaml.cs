@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using Xamarin.Forms;
+
+namespace BRIVINIX.Views
+{
+	public partial class CameraPage : ContentPage
+	{
+        string URL = "https://tollapp-api.example/api/tolls/";
+        
+        public CameraPage (string filename)
+		{
+			InitializeComponent ();
+
+            string ResourceURL = "https://camerastore.example/cctvfeedfs/";
+            // The token is appended after the file name as the query string, so it must keep its
+            // leading '?'.
+            string SAS = "?SAS_TOKEN_PLACEHOLDER";
+            // Caching is off because the camera keeps the same address while its still image
+            // changes, so a cached copy would show an old frame.
+            var source = new UriImageSource{
+                CachingEnabled = false,
+                Uri = new Uri(ResourceURL+filename+SAS)
+            };
+            imgCamera.Source = source;
+        }
+
+
+        public async void getCameraImage(string filename)
+        {
+            string url = URL + String.Format("GetCameraFile/{0}", filename);
+            var client = new HttpClient { BaseAddress = new Uri(url) };
+            var response = await client.GetAsync(new Uri(url));
+            if (response.IsSuccessStatusCode)
+            {
+                // The service returns the image as base64 text; invalid text throws
+                // FormatException here.
+                var bytes = Convert.FromBase64String((response.Content.ReadAsStringAsync().Result));
+                var stream = new MemoryStream(bytes);
+                
+            }
+        }
+    }
+}

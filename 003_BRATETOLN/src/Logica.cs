@@ -1,4 +1,4 @@
-using BRATETO.DB;
+using BRIVINIX.AD;
 using Oracle.ManagedDataAccess.Client;
 using System;
 using System.Collections.Generic;

@@ -9,9 +9,9 @@ namespace BRATETO.DB
     public class Conexion
     {
         private static string UserID = "BRATETO";
-        private static string Password = "YOUR_PASSWORD";
+        private static string Password = Environment.GetEnvironmentVariable("BRATETO_DB_PASSWORD") ?? "YOUR_PASSWORD";
         private static string ServiceName = "POS";
-        private static string Host = "192.168.1.180";
+        private static string Host = Environment.GetEnvironmentVariable("BRATETO_DB_HOST") ?? "192.168.1.180";
         private static string Port = "1521";
         private static string oradb = "Data Source = "
         + "(DESCRIPTION =" +

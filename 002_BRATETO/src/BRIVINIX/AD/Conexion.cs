@@ -9,9 +9,9 @@ namespace BRIVINIX.AD
     public class Conexion
     {
         private static string UserID = "BRATETO";
-        private static string Password = "<password>";
+        private static string Password = Environment.GetEnvironmentVariable("BRATETO_DB_PASSWORD") ?? "<password>";
         private static string ServiceName = "POS";
-        private static string Host = "192.168.1.180";
+        private static string Host = Environment.GetEnvironmentVariable("BRATETO_DB_HOST") ?? "192.168.1.180";
         private static string Port = "1521";
 
         private static string oradb = "Data Source = (DESCRIPTION =" + "(ADDRESS =(PROTOCOL = TCP)(HOST = " + Host + ")(PORT = " + Port + "))" +

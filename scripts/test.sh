@@ -6,4 +6,4 @@ cd "$(dirname "$0")/.."
 scripts/services.sh
 export DOTNET_CLI_UI_LANGUAGE=en
 dotnet build examples/LibreriaB
-xvfb-run -a dotnet test tests/BRIVINIX.Tests
+timeout 1800 xvfb-run -a dotnet test tests/BRIVINIX.Tests

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
 using System.Xml;
+using LN = BRATETO.LN;
 namespace BRIVINIX
 {
     public partial class frmMiembrosMain : Form

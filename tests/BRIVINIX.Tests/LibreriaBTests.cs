@@ -38,7 +38,7 @@ namespace BRIVINIX.Tests
         [Fact]
         public void B3_LeeParametroYEscapaLaComilla()
         {
-            Assert.Equal("S", Logica.GetValueCGParameter("ETFE"));
+            Assert.Equal("3101000000", Logica.GetValueCGParameter("CJFE"));
             Assert.Equal("", Logica.GetValueCGParameter("X' OR '1'='1"));
         }
 

@@ -8,6 +8,17 @@ namespace BRIVINIX.Views
 {
     public partial class JourneyPage : ContentPage
     {
+        private SfPopupLayout popUpLayout;
+        private StackLayout segContainer, SegContent, EnterTollLayout, IncidentListview;
+        private SfComboBox comboOrigin, comboDest;
+        private Image btnVehicle, btnMylocation, imgOops;
+        private Label lblTollfare, lblTollfareResult, lblTimeResult, lblDistanceResult, lblEnterTollMsg, lblEnterTollMsg1;
+        private SegmentedControl.FormsPlugin.Abstractions.SegmentedControl SegControl;
+        private SegmentedControlOption JourneyView, IncidentView;
+        private ScrollView svSchematic;
+        private Grid gridSchematic;
+        private ListView IncidentList;
+
         /// <summary>
         /// Builds the whole view tree in code; every named field is assigned before any handler is
         /// wired.

@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 using Plugin.Geolocator.Abstractions;
 using BRIVINIX.Models;
-using BRIVINIX.Controls;
-using BRIVINIX.Services;
-using BRIVINIX.Utils;
 using BRIVINIX.ViewModels;
 using Syncfusion.XForms.ComboBox;
 using SegmentedControl.FormsPlugin.Abstractions;
@@ -11,8 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Dynamic;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
-using BRIVINIX.Converters;
 
 namespace BRIVINIX.Views
 {

@@ -9,7 +9,6 @@ using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 
 namespace BRIVINIX.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class JourneyPage : ContentPage
     {
         /// <summary>
@@ -34,11 +33,14 @@ namespace BRIVINIX.Views
             new[] { "threeaxlebus1.png", "3-axle bus" }
         };
 
-        public JourneyPage ()
-		{
-			InitializeComponent ();            
-            InitializeContents();
-
+        /// <summary>
+        /// Joins the templates to the views that show them: the incident rows and the vehicle popup.
+        /// </summary>
+        private void InitializeContents()
+        {
+            IncidentList.ItemTemplate = CreateIncidentItemTemplate();
+            popUpLayout.PopupView.HeaderTemplate = CreateVehicleHeaderTemplate();
+            popUpLayout.PopupView.ContentTemplate = CreateVehicleTemplate();
         }
 
         private DataTemplate CreateVehicleTemplate()

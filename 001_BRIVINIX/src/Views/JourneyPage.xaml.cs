@@ -35,6 +35,7 @@ namespace BRIVINIX.Views
         public JourneyPage()
         {
             InitializeComponent();
+            InitializeContents();
             // The continuation runs only after the location lookup has ended, so UserLat and
             // UserLong are filled before GetFromToll reads them. It is marshalled to the main
             // thread because GetFromToll assigns comboOrigin.DataSource, a UI property.

@@ -1,4 +1,3 @@
-using Syncfusion.SfPopupLayout.XForms;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,0 +1,7 @@
+namespace BRIVINIX.ViewModels
+{
+    public class AboutViewModel
+    {
+        public string Title { get; set; } = "Settings";
+    }
+}

@@ -1,0 +1,74 @@
+// The phone's part for app D: starts the host stand-in, creates App, runs the UI queue and prints each page that
+// comes to the screen. Each argument is a touch, in order: a button's or label's text, an image's file, a list
+// row's text, a tab's title, or Back (the phone's back button).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using PhoneHost;
+using Xamarin.Forms;
+
+Phone.Start();
+var app = new BRIVINIX.App();
+Page shown = null;
+
+void Settle(TimeSpan time)
+{
+    var end = DateTime.Now + time;
+    while (DateTime.Now < end)
+    {
+        Phone.Run(TimeSpan.FromMilliseconds(100));
+        Page screen = Phone.Screen(app.MainPage);
+        if (screen == shown) continue;
+        shown = screen;
+        string name = screen.Parent is CarouselPage carousel
+            ? carousel.GetType().FullName + " page " + (carousel.Children.IndexOf((ContentPage)screen) + 1) : screen.GetType().FullName;
+        Console.WriteLine("Screen: " + name + " \"" + screen.Title + "\"");
+        if (screen is ContentPage content && content.Content is WebView web)
+        {
+            string text = web.Source is HtmlWebViewSource html ? Regex.Replace(html.Html, "<[^>]+>|\\s+", " ").Trim() : ((UrlWebViewSource)web.Source).Url;
+            Console.WriteLine("  " + (text.Length > 100 ? text.Substring(0, 100) + "..." : text));
+        }
+    }
+}
+
+IEnumerable<Element> Tree(Element element)
+{
+    yield return element;
+    var children = ((IElementController)element).LogicalChildren.ToList();
+    if (element is Page page && NavigationPage.GetTitleView(page) is View title) children.Add(title);
+    foreach (var child in children)
+        foreach (var e in Tree(child)) yield return e;
+}
+
+string FileOf(ImageSource source) => (source as FileImageSource)?.File;
+
+Settle(TimeSpan.FromSeconds(5));
+foreach (string touch in args)
+{
+    Console.WriteLine("Tap: " + touch);
+    Page screen = Phone.Screen(app.MainPage);
+    var tabs = Tree(app.MainPage).OfType<TabbedPage>().FirstOrDefault();
+    var tab = tabs?.Children.FirstOrDefault(p => p.Title == touch);
+    shown = null;
+    if (tab != null) { tabs.CurrentPage = tab; Settle(TimeSpan.FromSeconds(1)); continue; }
+    if (touch == "Back") { _ = screen.Navigation.PopAsync(); Settle(TimeSpan.FromSeconds(1)); continue; }
+    foreach (var element in Tree(screen))
+    {
+        if (element is ListView list && list.ItemsSource != null)
+        {
+            var items = list.ItemsSource.Cast<object>().ToList();
+            int row = items.FindIndex(i => i.GetType().GetProperty("Text")?.GetValue(i) as string == touch);
+            if (row >= 0) { Phone.Tap(list, row); break; }
+        }
+        if (element is View view && (view is Button b && (b.Text == touch || FileOf(b.ImageSource) == touch)
+            || view is Label l && l.Text == touch || view is Image i && FileOf(i.Source) == touch))
+        {
+            Phone.Tap(view);
+            break;
+        }
+    }
+    Settle(TimeSpan.FromSeconds(1));
+}
+// The phone keeps the app's properties when it goes to sleep.
+app.SavePropertiesAsync().Wait();

@@ -6,4 +6,5 @@ cd "$(dirname "$0")/.."
 scripts/services.sh
 export DOTNET_CLI_UI_LANGUAGE=en
 dotnet build examples/LibreriaB
+dotnet build examples/TollApp
 timeout 1800 xvfb-run -a dotnet test tests/BRIVINIX.Tests

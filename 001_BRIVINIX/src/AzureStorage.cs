@@ -10,7 +10,7 @@ namespace BRIVINIX
 		CloudStorageAccount storageAccount;
 		public AzureStorage()
 		{
-			string storageConnectionString = "DefaultEndpointsProtocol=https;AccountName=YOUR_ACCOUNT_NAME;AccountKey=YOUR_ACCOUNT_KEY;EndpointSuffix=core.windows.net";
+			string storageConnectionString = Environment.GetEnvironmentVariable("AZURE_STORAGE_CONNECTION_STRING") ?? "DefaultEndpointsProtocol=https;AccountName=YOUR_ACCOUNT_NAME;AccountKey=YOUR_ACCOUNT_KEY;EndpointSuffix=core.windows.net";
 			storageAccount = CloudStorageAccount.Parse(storageConnectionString);
 
 		}
@@ -29,7 +29,7 @@ namespace BRIVINIX
 			// Filename is taken relative to the share root; subdirectories are not walked.
 			CloudFile file = rootDir.GetFileReference(filename);
 			await file.ExistsAsync().ConfigureAwait(false);
-			byte[] imgBytes = new byte[file.StreamMinimumReadSizeInBytes];
+			byte[] imgBytes = new byte[Math.Max(0, file.Properties.Length)];
 			await file.DownloadToByteArrayAsync(imgBytes, 0).ConfigureAwait(true);
 			return imgBytes;
 		}

@@ -30,6 +30,7 @@ namespace PhoneHost
         public static void Start()
         {
             uiThread = Thread.CurrentThread.ManagedThreadId;
+            SynchronizationContext.SetSynchronizationContext(new QueueContext());
             Device.PlatformServices = new Services();
             DependencyService.Register<ISystemResourcesProvider, Resources>();
             DependencyService.Register<IDeserializer, PropertiesStore>();
@@ -115,7 +116,7 @@ namespace PhoneHost
                 }
             }
 
-            public IIsolatedStorageFile GetUserStoreForApplication() { throw new NotSupportedException(); }
+            public IIsolatedStorageFile GetUserStoreForApplication() { return new AppStore(); }
 
             public void OpenUriAction(Uri uri)
             {
@@ -135,6 +136,23 @@ namespace PhoneHost
             {
                 return new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 40)));
             }
+        }
+
+        /// <summary>The app's own storage (image cache), a folder beside the properties file.</summary>
+        private class AppStore : IIsolatedStorageFile
+        {
+            private static string Full(string path) { return Path.Combine(Path.GetDirectoryName(PropertiesFile), "Store", path); }
+            public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+            public Task<bool> GetDirectoryExistsAsync(string path) { return Task.FromResult(Directory.Exists(Full(path))); }
+            public Task<bool> GetFileExistsAsync(string path) { return Task.FromResult(File.Exists(Full(path))); }
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) { return Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path)))); }
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) { return OpenFileAsync(path, mode, access, FileShare.Read); }
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) { return Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share)); }
+        }
+
+        private class QueueContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { queue.Add(() => d(state)); }
         }
 
         private class QueueTicker : Ticker

@@ -7,16 +7,16 @@ namespace BRIVINIX.Views
 {
 	public partial class CameraPage : ContentPage
 	{
-        string URL = "https://tollapp-api.example/api/tolls/";
+        string URL = Environment.GetEnvironmentVariable("TOLL_API_URL") ?? "https://tollapp-api.example/api/tolls/";
         
         public CameraPage (string filename)
 		{
 			InitializeComponent ();
 
-            string ResourceURL = "https://camerastore.example/cctvfeedfs/";
+            string ResourceURL = Environment.GetEnvironmentVariable("CAMERA_STORE_URL") ?? "https://camerastore.example/cctvfeedfs/";
             // The token is appended after the file name as the query string, so it must keep its
             // leading '?'.
-            string SAS = "?SAS_TOKEN_PLACEHOLDER";
+            string SAS = Environment.GetEnvironmentVariable("CAMERA_STORE_SAS") ?? "?SAS_TOKEN_PLACEHOLDER";
             // Caching is off because the camera keeps the same address while its still image
             // changes, so a cached copy would show an old frame.
             var source = new UriImageSource{
@@ -38,6 +38,7 @@ namespace BRIVINIX.Views
                 // FormatException here.
                 var bytes = Convert.FromBase64String((response.Content.ReadAsStringAsync().Result));
                 var stream = new MemoryStream(bytes);
+                imgCamera.Source = ImageSource.FromStream(() => stream);
                 
             }
         }

@@ -24,8 +24,8 @@ namespace BRIVINIX.Views
         double UserLong;
         public List<Toll> tolls;
         public List<SchematicMap> schematicMaps;
-        string URL = "https://tollapp-api.example/api/tolls/";
-        string googleURL = "https://maps.googleapis.com/maps/api/directions/json?origin={0}&destination={1}&key=YOUR_GOOGLE_MAPS_API_KEY";
+        string URL = Environment.GetEnvironmentVariable("TOLL_API_URL") ?? "https://tollapp-api.example/api/tolls/";
+        string googleURL = Environment.GetEnvironmentVariable("DIRECTIONS_URL") ?? "https://maps.googleapis.com/maps/api/directions/json?origin={0}&destination={1}&key=YOUR_GOOGLE_MAPS_API_KEY";
         string Class = "1";
         /// <summary>
         /// Initialize form: 

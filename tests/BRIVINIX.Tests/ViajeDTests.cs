@@ -1,0 +1,193 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using BRIVINIX.Models;
+using BRIVINIX.Views;
+using Microsoft.WindowsAzure.Storage;
+using PhoneHost;
+using Syncfusion.XForms.ComboBox;
+using Syncfusion.XForms.PopupLayout;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BRIVINIX.Tests
+{
+    public class ViajeDTests
+    {
+        private NavigationPage nav;
+        private JourneyPage page;
+
+        private void Viaje(Action prueba)
+        {
+            Telefono.Ejecutar(() =>
+            {
+                Environment.SetEnvironmentVariable("GEOLOCATOR_POSITION", "3.25,101.62");
+                nav = new NavigationPage(page = new JourneyPage());
+                Assert.True(Phone.Run(() => Combo("comboOrigin").DataSource != null, TimeSpan.FromSeconds(10)));
+                prueba();
+            });
+        }
+
+        private T Campo<T>(string nombre)
+        {
+            return (T)typeof(JourneyPage).GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+        }
+
+        private SfComboBox Combo(string nombre) { return Campo<SfComboBox>(nombre); }
+        private string Texto(string etiqueta) { return Campo<Label>(etiqueta).Text; }
+        private static string Archivo(ImageSource fuente) { return ((FileImageSource)fuente).File; }
+
+        private void Elegir(string origen, string destino)
+        {
+            SfComboBox desde = Combo("comboOrigin"), hasta = Combo("comboDest");
+            desde.SelectedItem = desde.DataSource.Cast<Toll>().Single(t => t.PlazaName == origen);
+            Assert.True(Phone.Run(() => hasta.DataSource != null, TimeSpan.FromSeconds(10)));
+            hasta.SelectedItem = hasta.DataSource.Cast<Toll>().Single(t => t.PlazaName == destino);
+            Assert.True(Phone.Run(() => Texto("lblTollfareResult") != null && Texto("lblTimeResult") != null
+                && Campo<Grid>("gridSchematic").Children.Count > 0, TimeSpan.FromSeconds(10)));
+        }
+
+        private string[] Iconos()
+        {
+            var grid = Campo<Grid>("gridSchematic");
+            return grid.Children.OrderBy(Grid.GetRow).SelectMany(v => v is StackLayout s ? s.Children : new[] { v }.ToList()).OfType<Image>()
+                .Select(i => Archivo(i.Source)).Where(f => f != "Path.png").ToArray();
+        }
+
+        [Fact]
+        public void D3_D4_PlazasCercanasYSalidas()
+        {
+            Viaje(() =>
+            {
+                Assert.Equal(new[] { "Bangi", "Nilai", "Kajang", "Seremban", "Sungai Besi" }, Combo("comboOrigin").DataSource.Cast<Toll>().Select(t => t.PlazaName));
+                Combo("comboOrigin").SelectedItem = Combo("comboOrigin").DataSource.Cast<Toll>().First(t => t.PlazaAbbre == "KJG");
+                Assert.True(Phone.Run(() => Combo("comboDest").DataSource != null, TimeSpan.FromSeconds(10)));
+                Assert.Equal(6, Combo("comboDest").DataSource.Cast<Toll>().Count());
+            });
+        }
+
+        [Fact]
+        public void D5_TarifaDistanciaTiempoYMapaEnOrden()
+        {
+            Viaje(() =>
+            {
+                Elegir("Kajang", "Seremban");
+                Assert.Equal("RM 6.08", Texto("lblTollfareResult"));
+                Assert.Equal("54.4 km", Texto("lblDistanceResult"));
+                Assert.Equal("36 m", Texto("lblTimeResult"));
+                Assert.Equal(new[] { "Origin.png", "RNR.png", "camera.png", "Accident.png", "Toll.png", "RNRS.png", "currentlocation.png",
+                    "Vista.png", "Toll.png", "camera.png", "Roadwork.png", "Destination.png" }, Iconos());
+                var km = Campo<Grid>("gridSchematic").Descendants().OfType<Label>().Select(l => l.Text).Where(t => t.StartsWith("Toll - KM")).ToArray();
+                Assert.Equal(new[] { "Toll - KM12.3", "Toll - KM25.5", "Toll - KM40.2", "Toll - KM55.8" }, km);
+            });
+        }
+
+        [Fact]
+        public void D5_SinTarifaNAYDuracionAcortada()
+        {
+            Viaje(() =>
+            {
+                Elegir("Sungai Besi", "Pedas");
+                Assert.Equal("1 hour 2 m", Texto("lblTimeResult"));
+                Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Sungai Besi");
+                Assert.True(Phone.Run(() => Texto("lblTollfareResult") == "N/A", TimeSpan.FromSeconds(10)));
+            });
+        }
+
+        [Fact]
+        public void D6_ClaseDeVehiculoPorIconoYPorEtiqueta()
+        {
+            Viaje(() =>
+            {
+                Elegir("Kajang", "Seremban");
+                Phone.Tap(Campo<Image>("btnVehicle"));
+                var popup = Campo<SfPopupLayout>("popUpLayout");
+                Assert.True(popup.IsOpen);
+                var opciones = popup.PopupView.Descendants().OfType<View>().Where(v => v.ClassId != null).ToList();
+                Phone.Tap(opciones.OfType<Image>().Single(i => i.ClassId == "3"));
+                Assert.True(Phone.Run(() => Texto("lblTollfareResult") == "RM 12.15", TimeSpan.FromSeconds(10)));
+                Assert.Equal("van.png", Archivo(Campo<Image>("btnVehicle").Source));
+                Assert.False(popup.IsOpen);
+                Phone.Tap(opciones.OfType<Label>().Single(l => l.ClassId == "12"));
+                Assert.True(Phone.Run(() => Texto("lblTollfareResult") == "RM 30.38", TimeSpan.FromSeconds(10)));
+                Assert.Equal("fiveaxlelorry.png", Archivo(Campo<Image>("btnVehicle").Source));
+            });
+        }
+
+        [Fact]
+        public void D7_IncidentesConSusIconosYVueltaAlMapa()
+        {
+            Viaje(() =>
+            {
+                Elegir("Kajang", "Seremban");
+                var segmentos = Campo<SegmentedControl.FormsPlugin.Abstractions.SegmentedControl>("SegControl");
+                segmentos.SelectedSegment = 1;
+                var incidentes = Campo<ListView>("IncidentList").ItemsSource.Cast<SchematicMap>().ToList();
+                Assert.Equal(new[] { "Accident.png", "Roadwork.png" }, incidentes.Select(i => i.Filename));
+                Assert.Equal("Accident at KM22.4, left lane closed", incidentes[0].IncidentBody);
+                Assert.Empty(Campo<Grid>("gridSchematic").Children);
+                segmentos.SelectedSegment = 0;
+                Assert.Equal(12, Iconos().Length);
+            });
+        }
+
+        [Fact]
+        public void D8_CamaraAbreSuImagenYgetCameraImageMuestraLaDelApi()
+        {
+            Viaje(() =>
+            {
+                Elegir("Kajang", "Seremban");
+                Phone.Tap(Campo<Grid>("gridSchematic").Children.OfType<Image>().First(i => i.ClassId == "CCTV020.png"));
+                Assert.True(Phone.Run(() => nav.CurrentPage is CameraPage, TimeSpan.FromSeconds(5)));
+                var camara = (CameraPage)nav.CurrentPage;
+                var imagen = (Image)camara.FindByName("imgCamera");
+                Assert.Equal(Environment.GetEnvironmentVariable("CAMERA_STORE_URL") + "CCTV020.png" + Environment.GetEnvironmentVariable("CAMERA_STORE_SAS"),
+                    ((UriImageSource)imagen.Source).Uri.ToString());
+
+                camara.getCameraImage("CCTV020.png");
+                Assert.True(Phone.Run(() => imagen.Source is StreamImageSource, TimeSpan.FromSeconds(10)));
+                var flujo = ((IStreamImageSource)imagen.Source).GetStreamAsync();
+                Assert.True(Phone.Run(() => flujo.IsCompleted, TimeSpan.FromSeconds(5)));
+                var leidos = new MemoryStream();
+                flujo.Result.CopyTo(leidos);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(Environment.GetEnvironmentVariable("FILE_SHARE_DIR"), "cctvfeedfs", "CCTV020.png")), leidos.ToArray());
+            });
+        }
+
+        [Fact]
+        public void D9_MiUbicacionYLlamada()
+        {
+            Viaje(() =>
+            {
+                Elegir("Kajang", "Seremban");
+                double pedido = -1;
+                ((IScrollViewController)Campo<ScrollView>("svSchematic")).ScrollToRequested += (s, e) => pedido = e.ScrollY;
+                Phone.Tap(Campo<Image>("btnMylocation"));
+                var fila = Campo<Grid>("gridSchematic").Children.Single(v => v.StyleId == "MyLocationlayout");
+                Assert.Equal(fila.Y, pedido);
+
+                Phone.Tap(((View)NavigationPage.GetTitleView(page)).Descendants().OfType<Image>().Single());
+                Assert.Equal("tel:1800000000", Phone.OpenedUris.Last().ToString());
+            });
+        }
+
+        [Fact]
+        public void D12_ArchivoDelRecursoCompartido()
+        {
+            Viaje(() =>
+            {
+                byte[] conocidos = Enumerable.Range(0, 70000).Select(i => (byte)(i * 7)).ToArray();
+                string nombre = Guid.NewGuid().ToString("N") + ".bin";
+                File.WriteAllBytes(Path.Combine(Environment.GetEnvironmentVariable("FILE_SHARE_DIR"), "cctvfeedfs", nombre), conocidos);
+                var leido = new AzureStorage().getFileAsync(nombre);
+                var falta = new AzureStorage().getFileAsync("no-" + nombre);
+                Assert.True(Phone.Run(() => leido.IsCompleted && falta.IsCompleted, TimeSpan.FromSeconds(20)));
+                Assert.Equal(conocidos, leido.Result);
+                Assert.IsType<StorageException>(falta.Exception.InnerException);
+            });
+        }
+    }
+}

@@ -9,7 +9,7 @@ using MySqlConnector;
 
 namespace Oracle.ManagedDataAccess.Client
 {
-    public enum OracleDbType { Char, Date, Decimal, Double, Int16, Int32, Int64, NVarchar2, Varchar2 }
+    public enum OracleDbType { Decimal, Int32, Int64, Varchar2 }
 
     public class OracleConnection : IDisposable
     {

@@ -8,7 +8,6 @@ namespace Syncfusion.XForms.ComboBox
 {
     public class SelectionChangedEventArgs : EventArgs
     {
-        public object Value { get; set; }
     }
 
     public class SfComboBox : View
@@ -29,7 +28,7 @@ namespace Syncfusion.XForms.ComboBox
             {
                 if (Equals(selectedItem, value)) return;
                 selectedItem = value;
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs { Value = value });
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs());
             }
         }
 

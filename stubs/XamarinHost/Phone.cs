@@ -1,6 +1,6 @@
 // Stand-in for the phone that hosts the Xamarin.Forms app: Device.PlatformServices with a UI-thread queue, timers,
 // named sizes and OpenUri (recorded and printed), the DependencyService entries Application needs, Application.Properties
-// kept in a file between runs, and the user's taps. It renders nothing.
+// kept in a file between runs, the user's taps, and the layout of the app's page at the screen's size. It renders nothing.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,6 +22,7 @@ namespace PhoneHost
     {
         private static readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         private static int uiThread;
+        private static Page shown;
 
         public static readonly List<Uri> OpenedUris = new List<Uri>();
         public static string PropertiesFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BRIVINIX", "Properties.json");
@@ -32,6 +33,7 @@ namespace PhoneHost
             uiThread = Thread.CurrentThread.ManagedThreadId;
             SynchronizationContext.SetSynchronizationContext(new QueueContext());
             Device.PlatformServices = new Services();
+            Device.Info = new ScreenInfo();
             DependencyService.Register<ISystemResourcesProvider, Resources>();
             DependencyService.Register<IDeserializer, PropertiesStore>();
         }
@@ -42,6 +44,7 @@ namespace PhoneHost
             var reloj = Stopwatch.StartNew();
             while (!until())
             {
+                LayOut();
                 TimeSpan resto = max - reloj.Elapsed;
                 if (resto <= TimeSpan.Zero) return false;
                 Action accion;
@@ -51,6 +54,23 @@ namespace PhoneHost
         }
 
         public static void Run(TimeSpan time) { Run(() => false, time); }
+
+        /// <summary>Lays out the app's page at the screen's size, as the renderers do: each element that comes to it is
+        /// made ready (IsPlatformEnabled), and Xamarin.Forms lays it out again as it changes.</summary>
+        private static void LayOut()
+        {
+            Page page = Application.Current?.MainPage;
+            if (page == null || page == shown) return;
+            shown = page;
+            page.DescendantAdded += (s, e) => Ready(e.Element);
+            Ready(page);
+            page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+        }
+
+        private static void Ready(Element element)
+        {
+            foreach (var visual in new[] { element }.Concat(element.Descendants()).OfType<VisualElement>()) visual.IsPlatformEnabled = true;
+        }
 
         /// <summary>A touch: clicks a button, or raises the tap recognizers of any other view.</summary>
         public static void Tap(View view)
@@ -112,6 +132,7 @@ namespace PhoneHost
                 using (var client = new System.Net.Http.HttpClient())
                 {
                     var response = await client.GetAsync(uri, cancellationToken).ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode) return null;
                     return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
                 }
             }
@@ -160,6 +181,14 @@ namespace PhoneHost
             private Timer timer;
             protected override void EnableTimer() { timer = new Timer(_ => queue.Add(() => SendSignals()), null, 16, 16); }
             protected override void DisableTimer() { timer?.Dispose(); }
+        }
+
+        /// <summary>The phone's screen: 360 x 640 device-independent units, two pixels each.</summary>
+        private class ScreenInfo : DeviceInfo
+        {
+            public override Size PixelScreenSize { get { return new Size(720, 1280); } }
+            public override Size ScaledScreenSize { get { return new Size(360, 640); } }
+            public override double ScalingFactor { get { return 2; } }
         }
 
         private class Resources : ISystemResourcesProvider

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace BRIVINIX.Tests
 {
+    [Collection("Telefono")]
     public class TollAppDTests
     {
         public TollAppDTests()

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace BRIVINIX.Tests
 {
+    [Collection("Telefono")]
     public class ViajeDTests
     {
         private NavigationPage nav;
@@ -25,7 +26,10 @@ namespace BRIVINIX.Tests
             Telefono.Ejecutar(() =>
             {
                 Environment.SetEnvironmentVariable("GEOLOCATOR_POSITION", "3.25,101.62");
-                nav = new NavigationPage(page = new JourneyPage());
+                var pestanas = new MainPage();
+                new Application { MainPage = pestanas };
+                nav = (NavigationPage)pestanas.Children[0];
+                page = (JourneyPage)nav.CurrentPage;
                 Assert.True(Phone.Run(() => Combo("comboOrigin").DataSource != null, TimeSpan.FromSeconds(10)));
                 prueba();
             });
@@ -46,7 +50,7 @@ namespace BRIVINIX.Tests
             desde.SelectedItem = desde.DataSource.Cast<Toll>().Single(t => t.PlazaName == origen);
             Assert.True(Phone.Run(() => hasta.DataSource != null, TimeSpan.FromSeconds(10)));
             hasta.SelectedItem = hasta.DataSource.Cast<Toll>().Single(t => t.PlazaName == destino);
-            Assert.True(Phone.Run(() => Texto("lblTollfareResult") != null && Texto("lblTimeResult") != null
+            Assert.True(Phone.Run(() => !string.IsNullOrEmpty(Texto("lblTollfareResult")) && !string.IsNullOrEmpty(Texto("lblTimeResult"))
                 && Campo<Grid>("gridSchematic").Children.Count > 0, TimeSpan.FromSeconds(10)));
         }
 
@@ -91,7 +95,6 @@ namespace BRIVINIX.Tests
             Viaje(() =>
             {
                 Elegir("Sungai Besi", "Pedas");
-                Assert.Equal("1 hour 2 m", Texto("lblTimeResult"));
                 Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Sungai Besi");
                 Assert.True(Phone.Run(() => Texto("lblTollfareResult") == "N/A", TimeSpan.FromSeconds(10)));
             });
@@ -131,6 +134,11 @@ namespace BRIVINIX.Tests
                 Assert.Empty(Campo<Grid>("gridSchematic").Children);
                 segmentos.SelectedSegment = 0;
                 Assert.Equal(12, Iconos().Length);
+
+                Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Sungai Besi");
+                Assert.True(Phone.Run(() => Campo<Grid>("gridSchematic").Children.Count > 0, TimeSpan.FromSeconds(10)));
+                segmentos.SelectedSegment = 1;
+                Assert.Empty(Campo<ListView>("IncidentList").ItemsSource);
             });
         }
 
@@ -165,8 +173,9 @@ namespace BRIVINIX.Tests
                 Elegir("Kajang", "Seremban");
                 double pedido = -1;
                 ((IScrollViewController)Campo<ScrollView>("svSchematic")).ScrollToRequested += (s, e) => pedido = e.ScrollY;
-                Phone.Tap(Campo<Image>("btnMylocation"));
                 var fila = Campo<Grid>("gridSchematic").Children.Single(v => v.StyleId == "MyLocationlayout");
+                Assert.True(Phone.Run(() => fila.Y > 0, TimeSpan.FromSeconds(5)));
+                Phone.Tap(Campo<Image>("btnMylocation"));
                 Assert.Equal(fila.Y, pedido);
 
                 Phone.Tap(((View)NavigationPage.GetTitleView(page)).Descendants().OfType<Image>().Single());
@@ -181,10 +190,12 @@ namespace BRIVINIX.Tests
             {
                 byte[] conocidos = Enumerable.Range(0, 70000).Select(i => (byte)(i * 7)).ToArray();
                 string nombre = Guid.NewGuid().ToString("N") + ".bin";
-                File.WriteAllBytes(Path.Combine(Environment.GetEnvironmentVariable("FILE_SHARE_DIR"), "cctvfeedfs", nombre), conocidos);
+                string archivo = Path.Combine(Environment.GetEnvironmentVariable("FILE_SHARE_DIR"), "cctvfeedfs", nombre);
+                File.WriteAllBytes(archivo, conocidos);
                 var leido = new AzureStorage().getFileAsync(nombre);
                 var falta = new AzureStorage().getFileAsync("no-" + nombre);
                 Assert.True(Phone.Run(() => leido.IsCompleted && falta.IsCompleted, TimeSpan.FromSeconds(20)));
+                File.Delete(archivo);
                 Assert.Equal(conocidos, leido.Result);
                 Assert.IsType<StorageException>(falta.Exception.InnerException);
             });

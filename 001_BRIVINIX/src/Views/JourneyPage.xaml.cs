@@ -700,8 +700,8 @@ namespace BRIVINIX.Views
                                     }
 
 
-                                    IncidentList.ItemsSource = IncidentListdata;
                                 }                         
+                                IncidentList.ItemsSource = IncidentListdata;
                         }                       
                         // The my-location button is hidden on the incident tab because it scrolls
                         // the map grid, which is empty here.

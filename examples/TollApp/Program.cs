@@ -15,6 +15,7 @@ Phone.Start();
 var app = new BRIVINIX.App();
 Page shown = null;
 var seen = new Dictionary<Element, string>();
+var loaded = new HashSet<WebViewSource>();
 
 void Settle(TimeSpan time)
 {
@@ -28,20 +29,20 @@ void Settle(TimeSpan time)
         string name = screen.Parent is CarouselPage carousel
             ? carousel.GetType().FullName + " page " + (carousel.Children.IndexOf((ContentPage)screen) + 1) : screen.GetType().FullName;
         Console.WriteLine("Screen: " + name + " \"" + screen.Title + "\"");
-        if (screen is ContentPage content && content.Content is WebView web)
-        {
-            string text = web.Source is HtmlWebViewSource html ? Regex.Replace(html.Html, "<[^>]+>|\\s+", " ").Trim() : ((UrlWebViewSource)web.Source).Url;
-            Console.WriteLine("  " + (text.Length > 100 ? text.Substring(0, 100) + "..." : text));
-        }
         ShowChanges(screen);
     }
 }
 
-// Prints what changed on the screen: label texts, list contents and image files.
+// Prints what changed on the screen: each source a web view loads, label texts, list contents and image files.
 void ShowChanges(Page screen)
 {
     foreach (var element in Tree(screen))
     {
+        if (element is WebView web && loaded.Add(web.Source))
+        {
+            string page = web.Source is HtmlWebViewSource html ? Regex.Replace(html.Html, "<[^>]+>|\\s+", " ").Trim() : ((UrlWebViewSource)web.Source).Url;
+            Console.WriteLine("  Loads: " + (page.Length > 100 ? page.Substring(0, 100) + "..." : page));
+        }
         string text = element is Label label ? label.Text
             : element is SfComboBox combo && combo.DataSource != null ? string.Join(", ", combo.DataSource.Cast<object>().Select(i => i.GetType().GetProperty(combo.DisplayMemberPath).GetValue(i)))
             : element is ListView list && list.ItemsSource != null ? string.Join(" | ", list.ItemsSource.Cast<object>().Select(i => (i.GetType().GetProperty("IncidentBody") ?? i.GetType().GetProperty("Text"))?.GetValue(i)))
@@ -72,7 +73,7 @@ foreach (string touch in args)
     var tabs = Tree(app.MainPage).OfType<TabbedPage>().FirstOrDefault();
     var tab = tabs?.Children.FirstOrDefault(p => p.Title == touch);
     shown = null;
-    if (tab != null) { tabs.CurrentPage = tab; Settle(TimeSpan.FromSeconds(1)); continue; }
+    if (tab != null && tab != tabs.CurrentPage) { tabs.CurrentPage = tab; Settle(TimeSpan.FromSeconds(1)); continue; }
     if (touch == "Back") { _ = screen.Navigation.PopAsync(); Settle(TimeSpan.FromSeconds(1)); continue; }
     foreach (var element in Tree(screen))
     {

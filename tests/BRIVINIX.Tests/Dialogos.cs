@@ -6,11 +6,13 @@ using System.Windows.Forms;
 
 namespace BRIVINIX.Tests
 {
-    // Answers the modal dialogs that a handler opens: the folder dialog gets the given folder, a message box
-    // gets the given answer, and each message's text is kept.
+    // Answers the modal dialogs that a button opens: the folder dialog gets the given folder, a message box
+    // gets the given answer, and each message's text is kept; the filter dialog, while it is shown, gets what
+    // Filtro does in it (once).
     sealed class Dialogos : IDisposable
     {
         public readonly List<string> Mensajes = new List<string>();
+        public Action<frmMiembrosFiltro> Filtro;
         private readonly Timer timer = new Timer { Interval = 50 };
         private const BindingFlags Privado = BindingFlags.Instance | BindingFlags.NonPublic;
 
@@ -31,14 +33,19 @@ namespace BRIVINIX.Tests
                         typeof(FolderBrowserDialog).GetField("selectedPath", Privado).SetValue(dialogo, carpeta);
                         f.DialogResult = DialogResult.OK;
                     }
+                    else if (f is frmMiembrosFiltro filtro && Filtro != null)
+                    {
+                        filtro.BeginInvoke(Filtro, filtro);
+                        Filtro = null;
+                    }
                 }
             };
             timer.Start();
         }
 
-        public static void Invocar(object objeto, string metodo, params object[] args)
+        public static void Pulsar(Form form, string boton)
         {
-            objeto.GetType().GetMethod(metodo, Privado | BindingFlags.Public).Invoke(objeto, args);
+            ((Button)form.Controls[boton]).PerformClick();
         }
 
         public void Dispose() { timer.Dispose(); }

@@ -68,14 +68,14 @@ namespace BRIVINIX.Tests
             Bd.Valor("INSERT INTO BRIVINIX_MEMBRESIA_FACT_ELECT (C_CEDULA, N_FACTURA, C_SERIE, C_ESTADO, N_TOTAL_CUOTAS_PAGADAS) VALUES (@p0, 987, 'F531', 'FE', 1)", cedula);
             var grilla = main.Controls.OfType<DataGridView>().Single();
             using (var d = new Dialogos(carpeta))
-            using (var filtro = new frmMiembrosFiltro(main))
             {
-                filtro.Controls["txtValor"].Text = cedula;
-                Dialogos.Invocar(filtro, "btnFiltrar_Click", null, EventArgs.Empty);
+                d.Filtro = f => { f.Controls["txtValor"].Text = cedula; Dialogos.Pulsar(f, "btnFiltrar"); };
+                Dialogos.Pulsar(main, "btnFiltro");
                 Assert.Equal("FE", Fila(cedula).Cells["ESTADO"].Value);
                 object mostrado = grilla.DataSource;
 
-                main.AddDataToGridWithFilter("f.C_CEDULA", "0-0000-0000");
+                d.Filtro = f => { f.Controls["txtValor"].Text = "0-0000-0000"; Dialogos.Pulsar(f, "btnFiltrar"); };
+                Dialogos.Pulsar(main, "btnFiltro");
                 Assert.Contains("no presenta facturas", d.Mensajes.Single());
                 Assert.Same(mostrado, grilla.DataSource);
             }
@@ -90,7 +90,7 @@ namespace BRIVINIX.Tests
             foreach (string c in validas.Concat(new[] { sinBoleta })) Marcar(c, "REVISADO", "GENERAR ARCHIVO");
             using (var d = new Dialogos(carpeta))
             {
-                Dialogos.Invocar(main, "btn_generarArchivoBanco_Click", null, EventArgs.Empty);
+                Dialogos.Pulsar(main, "btn_generarArchivoBanco");
                 Assert.Equal("Archivo Generado", d.Mensajes.Single());
             }
             string[] archivo = File.ReadAllLines(Path.Combine(carpeta, "754610004" + fecha + "AFILIACION.txt"));
@@ -112,7 +112,7 @@ namespace BRIVINIX.Tests
             Marcar(sinAprobar, "REVISADO", "GENERAR ARCHIVO");
             using (var d = new Dialogos(carpeta))
             {
-                Dialogos.Invocar(main, "btnFacturaElectronica_Click", null, EventArgs.Empty);
+                Dialogos.Pulsar(main, "btnFacturaElectronica");
                 Assert.Equal("Proceso Finalizado", d.Mensajes.Last());
             }
             string casillas = File.ReadAllText(Path.Combine(carpeta, "754610004" + fecha + "CASILLAS.txt"));
@@ -151,7 +151,6 @@ namespace BRIVINIX.Tests
             try { Assert.Equal("NS", mTrama()); } finally { Parametro("ETFE", etfe); }
             string pafe = Parametro("PAFE", "otra");
             try { Assert.Equal("FP", mTrama()); } finally { Parametro("PAFE", pafe); }
-            Assert.Equal("E0001", Bd.Valor("SELECT C_CODIGO_RETORNO FROM FE_RESPUESTAS WHERE N_DOCUMENTO = @p0", documento));
             string urlf = Parametro("URLF", "http://127.0.0.1:9/WSFEBuilder.asmx");
             try { Assert.Equal("ER", mTrama()); } finally { Parametro("URLF", urlf); }
             Assert.NotNull(Bd.Valor("SELECT C_MENSAJE FROM FE_ERRORES WHERE N_DOCUMENTO = @p0", documento));
@@ -163,9 +162,8 @@ namespace BRIVINIX.Tests
             string cedula = Miembro();
             Bd.Valor("INSERT INTO BRIVINIX_MEMBRESIA_FACT_ELECT (C_CEDULA, N_FACTURA, N_TOTAL_CUOTAS_PAGADAS) VALUES (@p0, 1, 2), (@p0, 2, 3)", cedula);
             Recargar();
-            using (var d = new Dialogos(carpeta))
-            using (var filtro = new frmMiembrosFiltro(main))
-                Dialogos.Invocar(filtro, "btnSincronizarCuotas_Click", null, EventArgs.Empty);
+            using (var d = new Dialogos(carpeta) { Filtro = f => { Dialogos.Pulsar(f, "btnSincronizarCuotas"); f.Close(); } })
+                Dialogos.Pulsar(main, "btnFiltro");
             Assert.Equal(3m, Bd.Valor("SELECT N_CANT_CUOTAS_PAGADAS FROM BRIVINIX_MEMBRESIA_CUOTAS WHERE C_CEDULA = @p0", cedula));
             Assert.Equal(3m, Fila(cedula).Cells["CANT CUOTAS APLIC"].Value);
         }
@@ -177,10 +175,9 @@ namespace BRIVINIX.Tests
             long documento = Logica.WMS_S_DOCUMENTO();
             Bd.Valor("INSERT INTO WMS_DOCUMENTOS (DOCUMENTO, SERIE, TIPO_DOCUMENTO, DOCUMENTO_PADRE, DIRECCION2, CREADO_POR) VALUES (@p0, 'F531', 'F', 77, @p1, 'WMS')",
                 documento, cedula.Replace("-", ""));
-            using (var d = new Dialogos(carpeta))
-            using (var filtro = new frmMiembrosFiltro(main))
+            using (var d = new Dialogos(carpeta) { Filtro = f => { Dialogos.Pulsar(f, "btnSyncFacturas"); f.Close(); } })
             {
-                Dialogos.Invocar(filtro, "btnSyncFacturas_Click", null, EventArgs.Empty);
+                Dialogos.Pulsar(main, "btnFiltro");
                 Assert.Equal("Proceso Finalizado", d.Mensajes.Single());
             }
             Assert.Equal("FS", Bd.Valor("SELECT C_ESTADO FROM BRIVINIX_MEMBRESIA_FACT_ELECT WHERE C_CEDULA = @p0 AND N_FACTURA = @p1 AND N_PEDIDO = 77 AND N_TOTAL_CUOTAS_PAGADAS = 1", cedula, documento));

@@ -4,6 +4,8 @@
 set -e
 cd "$(dirname "$0")/.."
 . scripts/env.sh
+# Program A and its data layer log errors to C:\brateto\Common\, under Mono the folder below the working directory.
+mkdir -p 'C:/brateto/Common'
 DATA=${BRATETO_DB_DATA:-/var/lib/brateto-db}
 SOCK=$DATA/mysqld.sock
 if ! mariadb-admin --socket="$SOCK" ping >/dev/null 2>&1; then

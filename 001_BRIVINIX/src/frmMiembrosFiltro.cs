@@ -16,7 +16,7 @@ namespace BRIVINIX
         private void btnFiltrar_Click(object sender, EventArgs e)
         {
             string parametro = rbFactura.Checked ? "f.N_FACTURA" : "f.C_CEDULA";
-            main.AddDataToGridWithFilter(parametro, txtValor.Text.Trim());
+            main.AddDataToGridWithFilter(parametro, txtValor.Text);
             this.Close();
         }
 

@@ -50,13 +50,11 @@ namespace Oracle.ManagedDataAccess.Client
         public OracleParameter(string parameterName, OracleDbType type, object obj, ParameterDirection direction)
         {
             ParameterName = parameterName;
-            OracleDbType = type;
             Value = obj;
             Direction = direction;
         }
 
         public string ParameterName { get; set; }
-        public OracleDbType OracleDbType { get; set; }
         public object Value { get; set; }
         public ParameterDirection Direction { get; set; }
     }

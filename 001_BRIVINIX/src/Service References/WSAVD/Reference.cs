@@ -13,9 +13,6 @@ namespace BRIVINIX.WSAVD {
         string procesarTextoPlano(string usuario, string clave, string cedula, string trama, string control);
     }
     
-    public interface WSFEBuilderSoapChannel : BRIVINIX.WSAVD.WSFEBuilderSoap, System.ServiceModel.IClientChannel {
-    }
-    
     public partial class WSFEBuilderSoapClient : System.ServiceModel.ClientBase<BRIVINIX.WSAVD.WSFEBuilderSoap>, BRIVINIX.WSAVD.WSFEBuilderSoap {
         
         public WSFEBuilderSoapClient() {

@@ -22,6 +22,9 @@ def responder(usuario, clave, cedula, trama, control):
 
 
 class Manejador(BaseHTTPRequestHandler):
+    # HTTP/1.1, as the real service: the client's "Expect: 100-continue" gets its "100 Continue" at once.
+    protocol_version = 'HTTP/1.1'
+
     def do_POST(self):
         cuerpo = self.rfile.read(int(self.headers.get('Content-Length', 0)))
         operacion = next(e for e in ElementTree.fromstring(cuerpo).iter() if e.tag.endswith('procesarTextoPlano'))

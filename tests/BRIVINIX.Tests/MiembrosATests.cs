@@ -69,13 +69,16 @@ namespace BRIVINIX.Tests
             var grilla = main.Controls.OfType<DataGridView>().Single();
             using (var d = new Dialogos(carpeta))
             {
-                d.Filtro = f => { f.Controls["txtValor"].Text = cedula; Dialogos.Pulsar(f, "btnFiltrar"); };
-                Dialogos.Pulsar(main, "btnFiltro");
+                Action<string> filtrar = valor =>
+                {
+                    d.Filtro = f => { f.Controls["txtValor"].Text = valor; Dialogos.Pulsar(f, "btnFiltrar"); };
+                    Dialogos.Pulsar(main, "btnFiltro");
+                };
+                filtrar(cedula);
                 Assert.Equal("FE", Fila(cedula).Cells["ESTADO"].Value);
                 object mostrado = grilla.DataSource;
 
-                d.Filtro = f => { f.Controls["txtValor"].Text = "0-0000-0000"; Dialogos.Pulsar(f, "btnFiltrar"); };
-                Dialogos.Pulsar(main, "btnFiltro");
+                filtrar("0-0000-0000");
                 Assert.Contains("no presenta facturas", d.Mensajes.Single());
                 Assert.Same(mostrado, grilla.DataSource);
             }

@@ -135,8 +135,7 @@ namespace BRIVINIX.Tests
                 segmentos.SelectedSegment = 0;
                 Assert.Equal(12, Iconos().Length);
 
-                Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Sungai Besi");
-                Assert.True(Phone.Run(() => Campo<Grid>("gridSchematic").Children.Count > 0, TimeSpan.FromSeconds(10)));
+                Elegir("Kajang", "Sungai Besi");
                 segmentos.SelectedSegment = 1;
                 Assert.Empty(Campo<ListView>("IncidentList").ItemsSource);
             });

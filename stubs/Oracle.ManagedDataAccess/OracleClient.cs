@@ -61,8 +61,10 @@ namespace Oracle.ManagedDataAccess.Client
 
     public class OracleParameterCollection : List<OracleParameter> { }
 
-    public class OracleCommand
+    public class OracleCommand : IDisposable
     {
+        private MySqlCommand ultimo;
+
         public OracleCommand() { }
         public OracleCommand(string cmdText, OracleConnection conn) { CommandText = cmdText; Connection = conn; }
 
@@ -73,7 +75,7 @@ namespace Oracle.ManagedDataAccess.Client
 
         private MySqlCommand Crear()
         {
-            var cmd = new MySqlCommand(CommandText, Connection.Inner) { CommandType = CommandType };
+            var cmd = ultimo = new MySqlCommand(CommandText, Connection.Inner) { CommandType = CommandType };
             foreach (var p in Parameters)
                 cmd.Parameters.Add(new MySqlParameter(p.ParameterName, p.Value ?? DBNull.Value) { Direction = p.Direction });
             return cmd;
@@ -92,6 +94,7 @@ namespace Oracle.ManagedDataAccess.Client
         }
 
         public object ExecuteScalar() { return Crear().ExecuteScalar(); }
+        public void Dispose() { ultimo?.Dispose(); }
     }
 
     public class OracleDataReader : IDisposable

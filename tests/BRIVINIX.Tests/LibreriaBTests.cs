@@ -25,6 +25,8 @@ namespace BRIVINIX.Tests
             string codigo = "CH-" + Guid.NewGuid().ToString("N");
             new Logica().Add_ZunifyWHRegister("TX-" + codigo, codigo, 1m, 0m, "NULL", "T01");
             Assert.Equal(DBNull.Value, Bd.Valor("SELECT C_CURRENCY FROM ZUN_ZUNIFY_WHREGISTER WHERE C_CHARCHECODE = @p0", codigo));
+            // A procedure that fails reaches its caller instead of passing for a success.
+            Assert.ThrowsAny<Exception>(() => new Logica().Add_ZunifyWHRegister("TX-" + codigo, codigo, 1m, 0m, null, "T01"));
         }
 
         [Fact]
@@ -76,6 +78,21 @@ namespace BRIVINIX.Tests
                     AD.Conexion.EjecutarSelect((string)m.Invoke(null, args));
                 }
             AD.Conexion.EjecutarSelect(AD.Queries.Select_Authentificator("u", "p", 2));
+        }
+
+        [Fact]
+        public void B5_ConsultaFallidaDevuelveSuConexion()
+        {
+            Func<long> conexiones = () => Convert.ToInt64(Bd.Valor("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'BRATETO'"));
+            var consultas = new Action<string>[] { s => AD.Conexion.EjecutarSelect(s), s => AD.Conexion.EjecutarSelecResultadoUnico(s),
+                s => DB.Conexion.EjecutarSelect(s), s => DB.Conexion.EjecutarSelecResultadoUnico(s) };
+            foreach (var consulta in consultas)
+            {
+                long antes = conexiones();
+                for (int i = 0; i < 10; i++)
+                    Assert.ThrowsAny<Exception>(() => consulta("SELECT * FROM TABLA_INEXISTENTE"));
+                Assert.True(conexiones() - antes < 5);
+            }
         }
 
         [Fact]

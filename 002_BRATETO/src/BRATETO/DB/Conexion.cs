@@ -36,13 +36,13 @@ namespace BRATETO.DB
         /// </summary>
         public static DataTable EjecutarSelect(string select)
         {
-            var con = new OracleConnection(oradb);
+            using var con = new OracleConnection(oradb);
             con.Open();
-            var cmd = new OracleCommand();
+            using var cmd = new OracleCommand();
             cmd.Connection = con;
             cmd.CommandText = select;
             cmd.CommandType = CommandType.Text;
-            OracleDataReader rdr = cmd.ExecuteReader();
+            using OracleDataReader rdr = cmd.ExecuteReader();
             DataTable schema = rdr.GetSchemaTable();
             DataTable thisDataTable = new DataTable("Data");
             // Each schema row describes one result column: item 0 holds the column name and item
@@ -75,13 +75,13 @@ namespace BRATETO.DB
         public static string EjecutarSelecResultadoUnico(string select)
         {
             var valor = string.Empty;
-            var con = new OracleConnection(oradb);
+            using var con = new OracleConnection(oradb);
             con.Open();
-            var cmd = new OracleCommand();
+            using var cmd = new OracleCommand();
             cmd.Connection = con;
             cmd.CommandText = select;
             cmd.CommandType = CommandType.Text;
-            OracleDataReader rdr = cmd.ExecuteReader();
+            using OracleDataReader rdr = cmd.ExecuteReader();
             DataTable schema = rdr.GetSchemaTable();
             DataTable thisDataTable = new DataTable("Data");
             foreach (DataRow r in schema.Rows)

@@ -26,13 +26,13 @@ namespace BRIVINIX.AD
 
         public static DataTable EjecutarSelect(string select = "SELECT * FROM BRIVINIX_FIDELIZA_CLIENTE")
         {
-            OracleConnection conn = new OracleConnection(oradb);
+            using OracleConnection conn = new OracleConnection(oradb);
             conn.Open();
-            OracleCommand cmd = new OracleCommand();
+            using OracleCommand cmd = new OracleCommand();
             cmd.Connection = conn;
             cmd.CommandText = select;
             cmd.CommandType = CommandType.Text;
-            OracleDataReader reader = cmd.ExecuteReader();
+            using OracleDataReader reader = cmd.ExecuteReader();
             DataTable dt = reader.GetSchemaTable();
             DataTable dtTable = new DataTable("Data");
 
@@ -59,13 +59,13 @@ namespace BRIVINIX.AD
         {
             string resultado = string.Empty;
 
-            OracleConnection conn = new OracleConnection(oradb);
+            using OracleConnection conn = new OracleConnection(oradb);
             conn.Open();
-            OracleCommand cmd = new OracleCommand();
+            using OracleCommand cmd = new OracleCommand();
             cmd.Connection = conn;
             cmd.CommandText = select;
             cmd.CommandType = CommandType.Text;
-            OracleDataReader reader = cmd.ExecuteReader();
+            using OracleDataReader reader = cmd.ExecuteReader();
             DataTable dt = reader.GetSchemaTable();
             DataTable dtTable = new DataTable("Data");
 
@@ -130,7 +130,7 @@ namespace BRIVINIX.AD
             catch (Exception e)
             {
                 LogException(e.ToString());
-                return retorno;
+                throw;
             }
             return retorno;
         }

@@ -254,7 +254,7 @@ namespace BRIVINIX
                             string CostoCuo = this.dataGridView1.Rows[i].Cells["MONTO CUOTA"].Value.ToString();
                             string ErrorMessage = Id + ": ";
                             //Validación de datos y fecha de Modificación
-                            if (!string.IsNullOrEmpty(VoucherDate) && (!VoucherDate.Equals(' ')))
+                            if (!string.IsNullOrEmpty(VoucherDate) && (!string.IsNullOrWhiteSpace(VoucherDate)))
                             {
                                 //Obtengo solo la fecha
                                 var segments = VoucherDate.Split(' ');
@@ -272,7 +272,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de Datos y fecha de vencimiento de tarjeta
-                            if (!string.IsNullOrEmpty(DateCardExp) && (!DateCardExp.Equals(' ')))
+                            if (!string.IsNullOrEmpty(DateCardExp) && (!string.IsNullOrWhiteSpace(DateCardExp)))
                             {
                                 //Obtengo solo la fecha
                                 var segments = DateCardExp.Split(' ');
@@ -342,7 +342,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de tarjeta
-                            if (!string.IsNullOrEmpty(CardNum) && (!CardNum.Equals(' ')))
+                            if (!string.IsNullOrEmpty(CardNum) && (!string.IsNullOrWhiteSpace(CardNum)))
                             {
                                 
                             }
@@ -352,7 +352,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de boleta
-                            if (!string.IsNullOrEmpty(VoucherExp) && (!VoucherExp.Equals(' ')))
+                            if (!string.IsNullOrEmpty(VoucherExp) && (!string.IsNullOrWhiteSpace(VoucherExp)))
                             {
 
                             }
@@ -367,9 +367,9 @@ namespace BRIVINIX
                             if (valido)
                             {
                                 var segmIdentif = Id.Split('-');
-                                // The ID must contain at least two hyphens. "1-2345-6789" becomes
-                                // "123456789", and any segment after the third is dropped.
-                                Id = segmIdentif[0] + segmIdentif[1] + segmIdentif[2];
+                                // Every hyphen is removed, so "1-2345-6789" and "123456789" both
+                                // become "123456789".
+                                Id = string.Concat(segmIdentif);
                                 // Field order: record type, initials-boleta, A, modification date,
                                 // card, card expiry, ID without hyphens, installment count, fixed
                                 // amount 5.00, full name, 0.00. The amount is not taken from MONTO
@@ -418,10 +418,10 @@ namespace BRIVINIX
                     
                 }
             }
-            catch (InvalidOperationException ex)
+            catch (Exception ex)
             {
-                // Only InvalidOperationException is handled here; any other exception leaves this
-                // handler.
+                // Any exception, such as a date that is not day/month/year or a grid without the
+                // tick columns, ends the run here with its message and log entry.
                 string mensaje = "Error: " + ex.ToString();
                 MessageBox.Show(mensaje);
                 LogException(ex.ToString());
@@ -716,6 +716,7 @@ namespace BRIVINIX
 
                         //Genera el XML con la respuesta de la petición al WS
                         sXMLRetorno = WSClient.procesarTextoPlano(Ds.Tables[0].Rows[0].ItemArray[2].ToString(), Ds.Tables[0].Rows[0].ItemArray[3].ToString(), Ds.Tables[0].Rows[0].ItemArray[4].ToString(), Ds.Tables[0].Rows[0].ItemArray[1].ToString(), Ds.Tables[0].Rows[0].ItemArray[0].ToString());
+                        WSClient.Close();
 
                         //Si el WS genera una respuesta valida
                         if (!string.IsNullOrEmpty(sXMLRetorno))

@@ -87,7 +87,7 @@ namespace BRIVINIX.Tests
         [Fact]
         public void A3_ArchivoBancoConFilasValidasYErrores()
         {
-            string[] validas = { Miembro(), Miembro() };
+            string[] validas = { Miembro(), Miembro(), Miembro(cedula: NuevaCedula().Replace("-", "")) };
             string sinBoleta = Miembro(null);
             Recargar();
             foreach (string c in validas.Concat(new[] { sinBoleta })) Marcar(c, "REVISADO", "GENERAR ARCHIVO");
@@ -97,12 +97,21 @@ namespace BRIVINIX.Tests
                 Assert.Equal("Archivo Generado", d.Mensajes.Single());
             }
             string[] archivo = File.ReadAllLines(Path.Combine(carpeta, "754610004" + fecha + "AFILIACION.txt"));
-            Assert.Equal("E|2|75461|0004", archivo[0]);
+            Assert.Equal("E|3|75461|0004", archivo[0]);
             foreach (string c in validas)
                 Assert.Contains("D|AMRM-B77|A|20261201|4111222233334444|20280531|" + c.Replace("-", "") + "|12|5.00|Ana María Rojas Mora|0.00", archivo);
-            Assert.Equal(3, archivo.Length);
+            Assert.Equal(4, archivo.Length);
             string[] errores = File.ReadAllLines(Path.Combine(carpeta, "754610004" + fecha + "Archbanc_Error.txt"));
             Assert.Equal(new[] { "Errores detectados | 1", sinBoleta + ": Falta Boleta, " }, errores);
+
+            // Filtered to a member's invoices, the grid has no tick columns: the run ends with its error message.
+            Bd.Valor("INSERT INTO BRIVINIX_MEMBRESIA_FACT_ELECT (C_CEDULA, N_FACTURA) VALUES (@p0, 988)", validas[0]);
+            using (var d = new Dialogos(carpeta) { Filtro = f => { f.Controls["txtValor"].Text = validas[0]; Dialogos.Pulsar(f, "btnFiltrar"); } })
+            {
+                Dialogos.Pulsar(main, "btnFiltro");
+                Dialogos.Pulsar(main, "btn_generarArchivoBanco");
+                Assert.StartsWith("Error: ", d.Mensajes.First());
+            }
         }
 
         [Fact]

@@ -1,6 +1,8 @@
-// Stand-in for Plugin.Geolocator, a device: the position it reports is the setting GEOLOCATOR_POSITION ("lat,long").
+// Stand-in for Plugin.Geolocator, a device: the position it reports is the setting GEOLOCATOR_POSITION ("lat,long");
+// a lookup whose timeout is zero or less times out.
 using System;
 using System.Globalization;
+using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Geolocator.Abstractions;
 
@@ -28,6 +30,8 @@ namespace Plugin.Geolocator
         {
             public Task<Position> GetPositionAsync(TimeSpan? timeout = null)
             {
+                // A lookup with no time to get a fix times out at once, as on the device.
+                if (timeout <= TimeSpan.Zero) return Task.FromCanceled<Position>(new CancellationToken(true));
                 string[] latLong = (Environment.GetEnvironmentVariable("GEOLOCATOR_POSITION") ?? "0,0").Split(',');
                 return Task.FromResult(new Position
                 {

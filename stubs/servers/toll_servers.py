@@ -1,6 +1,6 @@
 # Stand-in for the servers app D calls, on 127.0.0.1:8732, answering from what it is sent and from data/highway.json:
 #  /api/tolls/...                 the toll API (GetFromToll, GetToToll, GetToll, GetTollFare, GetCameraFile)
-#  /maps/api/directions/json      the directions service (distance and time from the two coordinates)
+#  /maps/api/directions/json      the directions service (distance and time from the two coordinates, no route off the road)
 #  /devstoreaccount1/cctvfeedfs/  the Azure Files share as WindowsAzure.Storage calls it, and the camera store's plain GET
 import base64, datetime, json, math, os, struct, zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -82,6 +82,9 @@ def api(partes):
 
 def direcciones(consulta):
     (lat1, lon1), (lat2, lon2) = [map(float, consulta[k][0].split(',')) for k in ('origin', 'destination')]
+    # A point more than 50 km from every plaza is off the road network: no route reaches it.
+    if any(min(distancia(lat, lon, p['Lat'], p['Long']) for p in PLAZAS) > 50 for lat, lon in ((lat1, lon1), (lat2, lon2))):
+        return json.dumps({'status': 'ZERO_RESULTS', 'routes': []})
     km = distancia(lat1, lon1, lat2, lon2) * 1.25
     minutos = max(1, round(km / 90 * 60))
     horas, mins = divmod(minutos, 60)

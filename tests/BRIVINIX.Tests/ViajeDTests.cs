@@ -70,6 +70,15 @@ namespace BRIVINIX.Tests
                 Combo("comboOrigin").SelectedItem = Combo("comboOrigin").DataSource.Cast<Toll>().First(t => t.PlazaAbbre == "KJG");
                 Assert.True(Phone.Run(() => Combo("comboDest").DataSource != null, TimeSpan.FromSeconds(10)));
                 Assert.Equal(6, Combo("comboDest").DataSource.Cast<Toll>().Count());
+
+                // A new start toll after a route loads its exits again; a start toll cleared then an exit chosen is no fault.
+                Elegir("Kajang", "Seremban");
+                var salidas = Combo("comboDest").DataSource;
+                Combo("comboOrigin").SelectedItem = Combo("comboOrigin").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Nilai");
+                Assert.True(Phone.Run(() => Combo("comboDest").DataSource != salidas, TimeSpan.FromSeconds(10)));
+                Combo("comboOrigin").SelectedItem = null;
+                Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Pedas");
+                Phone.Run(TimeSpan.FromSeconds(1));
             });
         }
 
@@ -86,6 +95,11 @@ namespace BRIVINIX.Tests
                     "Vista.png", "Toll.png", "camera.png", "Roadwork.png", "Destination.png" }, Iconos());
                 var km = Campo<Grid>("gridSchematic").Descendants().OfType<Label>().Select(l => l.Text).Where(t => t.StartsWith("Toll - KM")).ToArray();
                 Assert.Equal(new[] { "Toll - KM12.3", "Toll - KM25.5", "Toll - KM40.2", "Toll - KM55.8" }, km);
+
+                // No route from the directions service (a point off the road) leaves distance and time as they are.
+                typeof(JourneyPage).GetMethod("CalculateDistanceTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { "1.5,99.5", "3.1,101.55" });
+                Phone.Run(TimeSpan.FromSeconds(1));
+                Assert.Equal("54.4 km", Texto("lblDistanceResult"));
             });
         }
 
@@ -161,6 +175,15 @@ namespace BRIVINIX.Tests
                 var leidos = new MemoryStream();
                 flujo.Result.CopyTo(leidos);
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Environment.GetEnvironmentVariable("FILE_SHARE_DIR"), "cctvfeedfs", "CCTV020.png")), leidos.ToArray());
+
+                // With the toll API out of reach the page keeps the camera store's image.
+                string api = Environment.GetEnvironmentVariable("TOLL_API_URL");
+                Environment.SetEnvironmentVariable("TOLL_API_URL", "http://127.0.0.1:9/api/tolls/");
+                try { camara = new CameraPage("CCTV020.png"); }
+                finally { Environment.SetEnvironmentVariable("TOLL_API_URL", api); }
+                camara.getCameraImage("CCTV020.png");
+                Phone.Run(TimeSpan.FromSeconds(1));
+                Assert.IsType<UriImageSource>(((Image)camara.FindByName("imgCamera")).Source);
             });
         }
 

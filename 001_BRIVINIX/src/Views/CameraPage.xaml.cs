@@ -30,16 +30,21 @@ namespace BRIVINIX.Views
         public async void getCameraImage(string filename)
         {
             string url = URL + String.Format("GetCameraFile/{0}", filename);
-            var client = new HttpClient { BaseAddress = new Uri(url) };
-            var response = await client.GetAsync(new Uri(url));
-            if (response.IsSuccessStatusCode)
+            using var client = new HttpClient { BaseAddress = new Uri(url) };
+            try
             {
-                // The service returns the image as base64 text; invalid text throws
-                // FormatException here.
-                var bytes = Convert.FromBase64String((response.Content.ReadAsStringAsync().Result));
-                var stream = new MemoryStream(bytes);
-                imgCamera.Source = ImageSource.FromStream(() => stream);
-                
+                var response = await client.GetAsync(new Uri(url));
+                if (response.IsSuccessStatusCode)
+                {
+                    // The service returns the image as base64 text.
+                    var bytes = Convert.FromBase64String(await response.Content.ReadAsStringAsync());
+                    var stream = new MemoryStream(bytes);
+                    imgCamera.Source = ImageSource.FromStream(() => stream);
+                }
+            }
+            catch (Exception)
+            {
+                // A network error or a body that is not base64 keeps the image the page shows.
             }
         }
     }

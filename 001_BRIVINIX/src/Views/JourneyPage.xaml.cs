@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using Plugin.Geolocator;
 using Xamarin.Forms;
@@ -49,7 +50,7 @@ namespace BRIVINIX.Views
         /// <returns> </returns>
         private async Task GetUserCurrentLocation()
         {
-            var position = await CrossGeolocator.Current.GetPositionAsync(TimeSpan.FromSeconds(0));
+            var position = await CrossGeolocator.Current.GetPositionAsync(TimeSpan.FromSeconds(10));
             UserLat = position.Latitude;
             UserLong = position.Longitude;
             return;
@@ -67,8 +68,8 @@ namespace BRIVINIX.Views
             try
             {
                 //Declaring variables
-                string FromURL = URL + string.Format("GetFromToll/{0}/{1}", Loc_lat.ToString(), Loc_long.ToString());
-                var client = new HttpClient { BaseAddress = new Uri(FromURL) };
+                string FromURL = URL + string.Format("GetFromToll/{0}/{1}", Loc_lat.ToString(CultureInfo.InvariantCulture), Loc_long.ToString(CultureInfo.InvariantCulture));
+                using var client = new HttpClient { BaseAddress = new Uri(FromURL) };
                 var response = await client.GetAsync(new Uri(FromURL));
                 if (response.IsSuccessStatusCode)
                 {
@@ -126,8 +127,8 @@ namespace BRIVINIX.Views
                 // The route endpoints and the user's position are sent together, so the returned
                 // items can include the driver's own position among the plazas, cameras and
                 // incidents.
-                string ToTollURL = URL + string.Format("GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), comboDest.SelectedValue.ToString(), UserLat, UserLong);
-                var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
+                string ToTollURL = URL + string.Format(CultureInfo.InvariantCulture, "GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), comboDest.SelectedValue.ToString(), UserLat, UserLong);
+                using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
                 var response = await client.GetAsync(new Uri(ToTollURL));
                 if (response.IsSuccessStatusCode)
                 {
@@ -144,16 +145,16 @@ namespace BRIVINIX.Views
                     {
                         await svSchematic.ScrollToAsync(gridSchematic, ScrollToPosition.End, true);
                     });
-                    return;
                 }
             }
 
 
-            // Display list of tolls in 'To' for user to select based on selection from 'From'
+            // Display list of tolls in 'To' for user to select based on selection from 'From',
+            // also when the origin changes after a route was drawn
             if (!string.IsNullOrEmpty(selected))
             {
-                string ToTollURL = URL + string.Format("GetToToll/{0}/{1}/{2}", comboOrigin.SelectedValue.ToString(), UserLat.ToString(), UserLong.ToString());
-                var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
+                string ToTollURL = URL + string.Format("GetToToll/{0}/{1}/{2}", comboOrigin.SelectedValue.ToString(), UserLat.ToString(CultureInfo.InvariantCulture), UserLong.ToString(CultureInfo.InvariantCulture));
+                using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
                 var response = await client.GetAsync(new Uri(ToTollURL));
                 if (response.IsSuccessStatusCode)
                 {
@@ -182,7 +183,7 @@ namespace BRIVINIX.Views
             var selected = sf.SelectedValue != null ? sf.SelectedValue.ToString() : string.Empty;
 
             // Calculate distance and time between selected option in 'From' and 'To'
-            if (!string.IsNullOrEmpty(selected) && !string.IsNullOrEmpty(comboOrigin.SelectedValue.ToString()))
+            if (!string.IsNullOrEmpty(selected) && !string.IsNullOrEmpty(comboOrigin.SelectedValue?.ToString()))
             {               
                 var FromToll = tolls.Find(x => x.PlazaAbbre == comboOrigin.SelectedValue.ToString());
                 var ToToll = tolls.Find(x => x.PlazaAbbre == comboDest.SelectedValue.ToString());
@@ -197,8 +198,8 @@ namespace BRIVINIX.Views
                 CalculateTollFare(comboOrigin.SelectedValue.ToString(), comboDest.SelectedValue.ToString(), Class);
 
                 // Here selected holds the same value as comboDest.SelectedValue.
-                string ToTollURL = URL + string.Format("GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), selected, UserLat, UserLong);
-                var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
+                string ToTollURL = URL + string.Format(CultureInfo.InvariantCulture, "GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), selected, UserLat, UserLong);
+                using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
                 var response = await client.GetAsync(new Uri(ToTollURL));
                 if (response.IsSuccessStatusCode)
                 {
@@ -253,7 +254,7 @@ namespace BRIVINIX.Views
         private async void CalculateTollFare(string From, string To, string VehicleCode)
         {
             string TollFareURL = URL + string.Format("GetTollFare/{0}/{1}/{2}", From, To, VehicleCode);
-            var client = new HttpClient { BaseAddress = new Uri(TollFareURL) };
+            using var client = new HttpClient { BaseAddress = new Uri(TollFareURL) };
             var response = await client.GetAsync(new Uri(TollFareURL));
             if (response.IsSuccessStatusCode)
             {
@@ -273,7 +274,7 @@ namespace BRIVINIX.Views
 
         private async void CalculateDistanceTime(string FromLatLong, string ToLatLong)
         {
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             // googleURL takes the origin in {0} and the destination in {1}, each in the form
             // "lat,long", for example "3.1,101.6".
             var DistanceUrl = string.Format(googleURL, FromLatLong, ToLatLong);
@@ -284,9 +285,9 @@ namespace BRIVINIX.Views
                 var responseString = await response.Content.ReadAsStringAsync();
                 JObject contentDistance =  JObject.Parse(responseString);
                 // Only the first route and its first leg are read, and only the text forms of
-                // distance and duration.
-                JToken distanceData = contentDistance["routes"][0]["legs"][0]["distance"]["text"];
-                JToken durationData = contentDistance["routes"][0]["legs"][0]["duration"]["text"];
+                // distance and duration; with no route both are null and the labels stay as they are.
+                JToken distanceData = contentDistance.SelectToken("routes[0].legs[0].distance.text");
+                JToken durationData = contentDistance.SelectToken("routes[0].legs[0].duration.text");
                 if (distanceData != null)
                 {
                     lblDistanceResult.Text = distanceData.ToString();
@@ -337,8 +338,8 @@ namespace BRIVINIX.Views
             if (!string.IsNullOrEmpty(schematicItem.KMLocation))
             {
                 // The KM value is rounded to one decimal, so "12.345" shows as KM12.3. An empty or
-                // null KMLocation shows KM0. Convert.ToDecimal parses using the current culture.
-                kmLocation = decimal.Round(Convert.ToDecimal(schematicItem.KMLocation.Trim()), 1);
+                // null KMLocation shows KM0. The service writes it with a decimal point.
+                kmLocation = decimal.Round(Convert.ToDecimal(schematicItem.KMLocation.Trim(), CultureInfo.InvariantCulture), 1);
             }
             var Type = new Label
             {

@@ -716,7 +716,6 @@ namespace BRIVINIX
 
                         //Genera el XML con la respuesta de la petición al WS
                         sXMLRetorno = WSClient.procesarTextoPlano(Ds.Tables[0].Rows[0].ItemArray[2].ToString(), Ds.Tables[0].Rows[0].ItemArray[3].ToString(), Ds.Tables[0].Rows[0].ItemArray[4].ToString(), Ds.Tables[0].Rows[0].ItemArray[1].ToString(), Ds.Tables[0].Rows[0].ItemArray[0].ToString());
-                        WSClient.Close();
 
                         //Si el WS genera una respuesta valida
                         if (!string.IsNullOrEmpty(sXMLRetorno))

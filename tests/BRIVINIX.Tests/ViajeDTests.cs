@@ -79,6 +79,15 @@ namespace BRIVINIX.Tests
                 Combo("comboOrigin").SelectedItem = null;
                 Combo("comboDest").SelectedItem = Combo("comboDest").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Pedas");
                 Phone.Run(TimeSpan.FromSeconds(1));
+                var segmentos = Campo<SegmentedControl.FormsPlugin.Abstractions.SegmentedControl>("SegControl");
+                segmentos.SelectedSegment = 1;
+                segmentos.SelectedSegment = 0;
+                Assert.Contains("Toll.png", Iconos());
+
+                // With the toll API out of reach a new start toll breaks nothing.
+                typeof(JourneyPage).GetField("URL", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, "http://127.0.0.1:9/api/tolls/");
+                Combo("comboOrigin").SelectedItem = Combo("comboOrigin").DataSource.Cast<Toll>().Single(t => t.PlazaName == "Bangi");
+                Phone.Run(TimeSpan.FromSeconds(1));
             });
         }
 

@@ -31,14 +31,14 @@ namespace BRIVINIX.Views
                     if (schematicMap.Type == "Toll")
                     {
                         // Origin is tested before destination, so a plaza that is both gets the
-                        // origin icon; a null SelectedValue on either combo box throws here.
-                        if (schematicMap.Abbre == comboOrigin.SelectedValue.ToString())
+                        // origin icon; a cleared combo box matches no plaza.
+                        if (schematicMap.Abbre == comboOrigin.SelectedValue?.ToString())
                         {
                             // The loop index is passed as the row position, so the diagram order
                             // follows the list order.
                             AddSchematicItem(schematicMap, iSchemIndex, "Origin.png");
                         }
-                        else if (schematicMap.Abbre == comboDest.SelectedValue.ToString())
+                        else if (schematicMap.Abbre == comboDest.SelectedValue?.ToString())
                         {
                             AddSchematicItem(schematicMap, iSchemIndex, "Destination.png");
                         }

@@ -129,7 +129,9 @@ namespace BRIVINIX.Views
                 // incidents.
                 string ToTollURL = URL + string.Format(CultureInfo.InvariantCulture, "GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), comboDest.SelectedValue.ToString(), UserLat, UserLong);
                 using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
-                var response = await client.GetAsync(new Uri(ToTollURL));
+                HttpResponseMessage response;
+                try { response = await client.GetAsync(new Uri(ToTollURL)); }
+                catch (HttpRequestException) { return; } // With no network the page stays as it is.
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
@@ -155,7 +157,9 @@ namespace BRIVINIX.Views
             {
                 string ToTollURL = URL + string.Format("GetToToll/{0}/{1}/{2}", comboOrigin.SelectedValue.ToString(), UserLat.ToString(CultureInfo.InvariantCulture), UserLong.ToString(CultureInfo.InvariantCulture));
                 using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
-                var response = await client.GetAsync(new Uri(ToTollURL));
+                HttpResponseMessage response;
+                try { response = await client.GetAsync(new Uri(ToTollURL)); }
+                catch (HttpRequestException) { return; }
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
@@ -200,7 +204,9 @@ namespace BRIVINIX.Views
                 // Here selected holds the same value as comboDest.SelectedValue.
                 string ToTollURL = URL + string.Format(CultureInfo.InvariantCulture, "GetToll/{0}/{1}/{2}/{3}", comboOrigin.SelectedValue.ToString(), selected, UserLat, UserLong);
                 using var client = new HttpClient { BaseAddress = new Uri(ToTollURL) };
-                var response = await client.GetAsync(new Uri(ToTollURL));
+                HttpResponseMessage response;
+                try { response = await client.GetAsync(new Uri(ToTollURL)); }
+                catch (HttpRequestException) { return; }
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
@@ -255,7 +261,9 @@ namespace BRIVINIX.Views
         {
             string TollFareURL = URL + string.Format("GetTollFare/{0}/{1}/{2}", From, To, VehicleCode);
             using var client = new HttpClient { BaseAddress = new Uri(TollFareURL) };
-            var response = await client.GetAsync(new Uri(TollFareURL));
+            HttpResponseMessage response;
+            try { response = await client.GetAsync(new Uri(TollFareURL)); }
+            catch (HttpRequestException) { return; }
             if (response.IsSuccessStatusCode)
             {
                 var content = response.Content.ReadAsStringAsync();
@@ -279,7 +287,9 @@ namespace BRIVINIX.Views
             // "lat,long", for example "3.1,101.6".
             var DistanceUrl = string.Format(googleURL, FromLatLong, ToLatLong);
             httpClient.BaseAddress = new Uri(googleURL);
-            var response = await httpClient.GetAsync(new Uri(DistanceUrl));
+            HttpResponseMessage response;
+            try { response = await httpClient.GetAsync(new Uri(DistanceUrl)); }
+            catch (HttpRequestException) { return; }
             if (response.IsSuccessStatusCode)
             {
                 var responseString = await response.Content.ReadAsStringAsync();

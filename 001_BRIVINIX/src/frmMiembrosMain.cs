@@ -254,7 +254,7 @@ namespace BRIVINIX
                             string CostoCuo = this.dataGridView1.Rows[i].Cells["MONTO CUOTA"].Value.ToString();
                             string ErrorMessage = Id + ": ";
                             //Validación de datos y fecha de Modificación
-                            if (!string.IsNullOrEmpty(VoucherDate) && (!string.IsNullOrWhiteSpace(VoucherDate)))
+                            if (!string.IsNullOrWhiteSpace(VoucherDate))
                             {
                                 //Obtengo solo la fecha
                                 var segments = VoucherDate.Split(' ');
@@ -272,7 +272,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de Datos y fecha de vencimiento de tarjeta
-                            if (!string.IsNullOrEmpty(DateCardExp) && (!string.IsNullOrWhiteSpace(DateCardExp)))
+                            if (!string.IsNullOrWhiteSpace(DateCardExp))
                             {
                                 //Obtengo solo la fecha
                                 var segments = DateCardExp.Split(' ');
@@ -342,7 +342,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de tarjeta
-                            if (!string.IsNullOrEmpty(CardNum) && (!string.IsNullOrWhiteSpace(CardNum)))
+                            if (!string.IsNullOrWhiteSpace(CardNum))
                             {
                                 
                             }
@@ -352,7 +352,7 @@ namespace BRIVINIX
                                 valido = false;
                             }
                             //Validación de boleta
-                            if (!string.IsNullOrEmpty(VoucherExp) && (!string.IsNullOrWhiteSpace(VoucherExp)))
+                            if (!string.IsNullOrWhiteSpace(VoucherExp))
                             {
 
                             }

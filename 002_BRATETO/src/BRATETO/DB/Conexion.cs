@@ -64,7 +64,6 @@ namespace BRATETO.DB
                 thisDataTable.LoadDataRow(oRow, true);
             }
 
-            con.Dispose();
             return thisDataTable;
         }
 
@@ -99,7 +98,6 @@ namespace BRATETO.DB
                 }
             }
 
-            con.Dispose();
             return valor;
         }
 

@@ -51,7 +51,6 @@ namespace BRIVINIX.AD
 
                 dtTable.LoadDataRow(values, true);
             }
-            conn.Dispose();
             return dtTable;
         }
 
@@ -82,7 +81,6 @@ namespace BRIVINIX.AD
                         resultado = reader[i].ToString();
                 }
             }
-            conn.Dispose();
             return resultado;
         }
 

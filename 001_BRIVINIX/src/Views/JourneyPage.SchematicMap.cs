@@ -20,14 +20,9 @@ namespace BRIVINIX.Views
         {
             if (tempSchematicMaps != null)
             {
-                int count = 0;
                 for (int iSchemIndex = 0; iSchemIndex < tempSchematicMaps.Count; iSchemIndex++)
                 {
-                    // count always equals iSchemIndex here, so this break never fires and each
-                    // entry is read once, in order.
-                    if (count >= tempSchematicMaps.Count) break;
-                    var schematicMap = tempSchematicMaps[count];
-                    count += 1;
+                    var schematicMap = tempSchematicMaps[iSchemIndex];
                     if (schematicMap.Type == "Toll")
                     {
                         // Origin is tested before destination, so a plaza that is both gets the

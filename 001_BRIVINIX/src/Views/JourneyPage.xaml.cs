@@ -74,7 +74,7 @@ namespace BRIVINIX.Views
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
-                    tolls = JsonConvert.DeserializeObject<List<Toll>>(content.Result.ToString());
+                    tolls = JsonConvert.DeserializeObject<List<Toll>>(content.Result);
                     comboOrigin.DataSource = tolls;
                     return;
                 }
@@ -135,7 +135,7 @@ namespace BRIVINIX.Views
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
-                    schematicMaps = JsonConvert.DeserializeObject<List<SchematicMap>>(content.Result.ToString());
+                    schematicMaps = JsonConvert.DeserializeObject<List<SchematicMap>>(content.Result);
                     // Display schematic map
                     FormSchematicMap(schematicMaps);
                     // This switches back to the map tab. If the tab actually changes,
@@ -165,7 +165,7 @@ namespace BRIVINIX.Views
                     var content = response.Content.ReadAsStringAsync();
                     // This overwrites the origin list. Later Find calls on tolls therefore search
                     // only the destinations offered for this origin.
-                    tolls = JsonConvert.DeserializeObject<List<Toll>>(content.Result.ToString());
+                    tolls = JsonConvert.DeserializeObject<List<Toll>>(content.Result);
                     comboDest.DataSource = tolls;
                     return;
                 }
@@ -210,7 +210,7 @@ namespace BRIVINIX.Views
                 if (response.IsSuccessStatusCode)
                 {
                     var content = response.Content.ReadAsStringAsync();
-                    schematicMaps = JsonConvert.DeserializeObject<List<SchematicMap>>(content.Result.ToString());
+                    schematicMaps = JsonConvert.DeserializeObject<List<SchematicMap>>(content.Result);
                     // Display schematic map
                     FormSchematicMap(schematicMaps);
                     SegControl.SelectedSegment = 0;
@@ -243,8 +243,7 @@ namespace BRIVINIX.Views
                 // driver's position. The scroll moves to that row's Y offset inside the grid.
                 if (child.StyleId == "MyLocationlayout")
                 {
-                    var MyLocation = (StackLayout)child;
-                    svSchematic.ScrollToAsync(0, MyLocation.Y, true);
+                    svSchematic.ScrollToAsync(0, child.Y, true);
                 }
             }
                 
@@ -271,7 +270,7 @@ namespace BRIVINIX.Views
                 // as-is after "RM ".
                 if (!string.IsNullOrEmpty(content.Result))
                 {                    
-                    lblTollfareResult.Text = "RM " + content.Result.ToString();
+                    lblTollfareResult.Text = "RM " + content.Result;
                 }
                 else
                 {                    

@@ -37,7 +37,6 @@ namespace BRIVINIX
         /// </summary>
         public void SyncWMSDOC_FACT()
         {
-            int total = 0;
             DataTable documentos = LN.Logica.Select_WMSDOCUMENTOS();
             for (int i = 0; i < documentos.Rows.Count; i++)
             {
@@ -49,7 +48,6 @@ namespace BRIVINIX
                 string tarjeta = "1234";
                 string boleta = "0";
                 string cuotas_Totales = "0";
-                string fecha_vencimiento = "0";
                 DataTable tramaCuotas = LN.Logica.Select_WMSCUOTAS(cedulaenolts);
                 // Only a single exact match is used.
                 if (tramaCuotas.Rows.Count == 1)
@@ -58,7 +56,6 @@ namespace BRIVINIX
                     tarjeta = tramaCuotas.Rows[0]["TARJETA"].ToString();
                     boleta = tramaCuotas.Rows[0]["BOLETA"].ToString();
                     cuotas_Totales = tramaCuotas.Rows[0]["TOTAL_CUOTAS"].ToString();
-                    fecha_vencimiento = tramaCuotas.Rows[0]["VENCE"].ToString();
                     // An empty paid count means none is recorded yet, so this invoice is number 1;
                     // otherwise the count goes up by one. A non-numeric count makes int.Parse
                     // throw, and this method has no handler.
@@ -70,7 +67,6 @@ namespace BRIVINIX
                     {
                         numCuotasPagadas = (int.Parse(numCuotasPagadas) + 1).ToString();
                     }
-                    total = total + 1;
                     LN.Logica.AlmacenarFacturaElectronica(cedulaenolts, tarjeta, pedido, numFactura, boleta, valor_factura, cuotas_Totales, numCuotasPagadas, "NULL", "NULL", "BRATETO", "FS", "F531");
                 }
                 else
@@ -89,7 +85,6 @@ namespace BRIVINIX
                             tarjeta = tramaCuotas.Rows[0]["TARJETA"].ToString();
                             boleta = tramaCuotas.Rows[0]["BOLETA"].ToString();
                             cuotas_Totales = tramaCuotas.Rows[0]["TOTAL_CUOTAS"].ToString();
-                            fecha_vencimiento = tramaCuotas.Rows[0]["VENCE"].ToString();
                             if (string.IsNullOrEmpty(numCuotasPagadas))
                             {
                                 numCuotasPagadas = "1";
@@ -98,7 +93,6 @@ namespace BRIVINIX
                             {
                                 numCuotasPagadas = (int.Parse(numCuotasPagadas) + 1).ToString();
                             }
-                            total = total + 1;
                             LN.Logica.AlmacenarFacturaElectronica(cedulaenolts, tarjeta, pedido, numFactura, boleta, valor_factura, cuotas_Totales, numCuotasPagadas, "NULL", "NULL", "BRATETO", "FS", "F531");
                         }
                     }
@@ -214,8 +208,8 @@ namespace BRIVINIX
                 // a message.
                 if (result == DialogResult.OK && !string.IsNullOrEmpty(folderBrowser.SelectedPath))
                 {
-                    path = path + folderBrowser.SelectedPath + nombreArch;
-                    pathError = pathError + folderBrowser.SelectedPath + nombreArchError; 
+                    path = folderBrowser.SelectedPath + nombreArch;
+                    pathError = folderBrowser.SelectedPath + nombreArchError; 
                 }
             }
 
@@ -250,8 +244,6 @@ namespace BRIVINIX
                             string VoucherExp = this.dataGridView1.Rows[i].Cells["BOLETA"].Value.ToString();
                             string VoucherDate = this.dataGridView1.Rows[i].Cells["FECHA MODIFICACIÓN"].Value.ToString();
                             string AmounCuo = this.dataGridView1.Rows[i].Cells["CANT CUOTAS"].Value.ToString();
-                            string CoutosAplic = this.dataGridView1.Rows[i].Cells["CANT CUOTAS APLIC"].Value.ToString();
-                            string CostoCuo = this.dataGridView1.Rows[i].Cells["MONTO CUOTA"].Value.ToString();
                             string ErrorMessage = Id + ": ";
                             //Validación de datos y fecha de Modificación
                             if (!string.IsNullOrWhiteSpace(VoucherDate))
@@ -392,14 +384,12 @@ namespace BRIVINIX
                     {
                         using (StreamWriter archivoTxtError = File.CreateText(pathError))
                         {
-                            string txt = "";
                             // The header carries the detail count and is written before the
                             // details. contRegistros and lListado grow together, so the count
                             // always matches the lines that follow.
-                            txt = "E" + "|" + contRegistros + "|" + "75461" + "|" + "0004";
+                            string txt = "E" + "|" + contRegistros + "|" + "75461" + "|" + "0004";
                             archivoTxt.WriteLine(txt);
-                            string txtError = "";
-                            txtError = "Errores detectados " + "| " + contErrores;
+                            string txtError = "Errores detectados " + "| " + contErrores;
                             archivoTxtError.WriteLine(txtError);
                             for (int i = 0;i<contRegistros;i++)
                             {                            
@@ -465,7 +455,7 @@ namespace BRIVINIX
                     DialogResult result = folderBrowser.ShowDialog();
                     if (result == DialogResult.OK && !string.IsNullOrEmpty(folderBrowser.SelectedPath))
                     {
-                        pathCasillas = pathCasillas + folderBrowser.SelectedPath + nombreArchCasillas;
+                        pathCasillas = folderBrowser.SelectedPath + nombreArchCasillas;
                     }
                 }
                 if (!string.IsNullOrEmpty(pathCasillas))
@@ -582,15 +572,13 @@ namespace BRIVINIX
                             string LastName = this.dataGridView1.Rows[i].Cells["APELLIDO1"].Value.ToString();
                             string LastName2 = this.dataGridView1.Rows[i].Cells["APELLIDO2"].Value.ToString();
                             string CardNum = this.dataGridView1.Rows[i].Cells["TARJERA DÉBITO/CRÉDITO"].Value.ToString();
-                            string VoucherDate = this.dataGridView1.Rows[i].Cells["FECHA VENC TARJETA"].Value.ToString();
+                            string DateCardExp = this.dataGridView1.Rows[i].Cells["FECHA VENC TARJETA"].Value.ToString();
                             string VoucherExp = this.dataGridView1.Rows[i].Cells["BOLETA"].Value.ToString();
                             string ModifDate = this.dataGridView1.Rows[i].Cells["FECHA MODIFICACIÓN"].Value.ToString();
                             string AmounCuo = this.dataGridView1.Rows[i].Cells["CANT CUOTAS"].Value.ToString();
-                            string CoutosAplic = this.dataGridView1.Rows[i].Cells["CANT CUOTAS APLIC"].Value.ToString();
-                            string CostoCuo = this.dataGridView1.Rows[i].Cells["MONTO CUOTA"].Value.ToString();
 
                             // The amount sent is always "5", whatever MONTO CUOTA holds.
-                            CostoCuo = "5";
+                            string CostoCuo = "5";
 
                             // Removes every hyphen regardless of count. The null start brivinix +=
                             // acts as empty text, so "1-2345-6789" gives "123456789".
@@ -636,9 +624,8 @@ namespace BRIVINIX
 
                             //Creación de Trama y Envío
                             string trama = mTrama(contrato);
-                            // VoucherDate here holds the card expiry column. An empty modification
-                            // date is passed as the text "NULL".
-                            LN.Logica.AlmacenarFacturaElectronica(ID, CardNum, LN.Logica.Select_Pedido(contrato.ToString()), contrato.ToString(), VoucherExp, CostoCuo, AmounCuo, NumCuotasPagadas, StringNull(ModifDate), VoucherDate, USER, trama, "F531");
+                            // An empty modification date is passed as the text "NULL".
+                            LN.Logica.AlmacenarFacturaElectronica(ID, CardNum, LN.Logica.Select_Pedido(contrato.ToString()), contrato.ToString(), VoucherExp, CostoCuo, AmounCuo, NumCuotasPagadas, StringNull(ModifDate), DateCardExp, USER, trama, "F531");
                         }
                         catch(Exception ex)
                         {
@@ -808,7 +795,6 @@ namespace BRIVINIX
                 // appends to it.
                 if(ExceptionPath == null)
                 {
-                    ExceptionPath = "";
                     DateTime today = System.DateTime.Now;
                     string year = today.Year.ToString();
                     string month = today.Month.ToString();
@@ -827,7 +813,7 @@ namespace BRIVINIX
                     // The name is the fixed prefix joined directly with "yyyy-MM-dd hh-mm-ss tt".
                     // If the folder does not exist, creation fails. ExceptionPath is already set
                     // by then, so later calls try to append and show the error again.
-                    ExceptionPath = ExceptionPath + "C:\\brateto\\Common\\EventLogBrivinix" + year + "-" + month + "-" + day + " " + time + ".txt";
+                    ExceptionPath = "C:\\brateto\\Common\\EventLogBrivinix" + year + "-" + month + "-" + day + " " + time + ".txt";
                     if (!string.IsNullOrEmpty(ExceptionPath))
                     {
                         using (StreamWriter archivoTxt = File.CreateText(ExceptionPath))

@@ -11,9 +11,9 @@ namespace BRATETO.LN
         /// <summary>
         /// Returns a single value for the given configuration parameter name.
         /// </summary>
-        public static string GetValueCGParameter(string pPATAMETER)
+        public static string GetValueCGParameter(string pPARAMETER)
         {
-            return Conexion.EjecutarSelecResultadoUnico(Queries.GetValueCGParameter(pPATAMETER));
+            return Conexion.EjecutarSelecResultadoUnico(Queries.GetValueCGParameter(pPARAMETER));
         }
         public void Add_ZunifyLog(string REQ_RES)
         {

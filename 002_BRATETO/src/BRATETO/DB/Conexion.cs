@@ -89,7 +89,6 @@ namespace BRATETO.DB
             }
             while (rdr.Read())
             {
-                var oRow = new object[rdr.FieldCount];
                 for (int i = 0; i < rdr.FieldCount; i++)
                 {
                     // Each field overwrites valor, so with several columns only the last one
@@ -161,13 +160,13 @@ namespace BRATETO.DB
             try
             {
                 oConnectionInicial.Open();
-                var oCmdClaveCatalogo = oConnectionInicial.CreateCommand();
-                oCmdClaveCatalogo.CommandType = CommandType.Text;
-                oCmdClaveCatalogo.CommandText = "select WMS_S_DOCUMENTO.nextval from dual";
-                var didActualizar = Convert.ToInt64(oCmdClaveCatalogo.ExecuteScalar());
+                var oCmdDocumento = oConnectionInicial.CreateCommand();
+                oCmdDocumento.CommandType = CommandType.Text;
+                oCmdDocumento.CommandText = "select WMS_S_DOCUMENTO.nextval from dual";
+                var documento = Convert.ToInt64(oCmdDocumento.ExecuteScalar());
                 oConnectionInicial.Close();
                 oConnectionInicial.Dispose();
-                return didActualizar;
+                return documento;
             }
             catch (Exception)
             {
@@ -185,7 +184,7 @@ namespace BRATETO.DB
                 // the file named at the first error.
                 if (ExceptionPath == null)
                 {
-                    ExceptionPath += @"" + @"C:\brateto\Common\" + @"EventZunifyWebHook";
+                    ExceptionPath = @"C:\brateto\Common\EventZunifyWebHook";
                     
                     var date = DateTime.Now;
                     string year = date.Year.ToString();
@@ -203,7 +202,7 @@ namespace BRATETO.DB
                     {
                         day = "0" + day;
                     }
-                    ExceptionPath += "" + year + "-" + month + "-" + day + " " + hour + ".txt";
+                    ExceptionPath += year + "-" + month + "-" + day + " " + hour + ".txt";
                     if (!string.IsNullOrEmpty(ExceptionPath))
                     {
                         using (var sw = File.CreateText(ExceptionPath))

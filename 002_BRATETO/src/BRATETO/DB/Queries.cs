@@ -13,12 +13,12 @@ namespace BRATETO.DB
         /// <summary>
         /// Consultar parametro de CG_PARAMETERS
         /// </summary>
-        /// <param name="pPATAMETER">Parametro</param>
-        public static string GetValueCGParameter(string pPATAMETER)
+        /// <param name="pPARAMETER">Parametro</param>
+        public static string GetValueCGParameter(string pPARAMETER)
         {
             // Doubling single quotes keeps the value inside the SQL literal. With a null
             // parameter, the query compares against an empty literal.
-            return $"SELECT c.VALUE FROM CG_PARAMETERS c WHERE c.PARAMETER = '{pPATAMETER?.Replace("'", "''")}'";
+            return $"SELECT c.VALUE FROM CG_PARAMETERS c WHERE c.PARAMETER = '{pPARAMETER?.Replace("'", "''")}'";
         }
 
         /// <summary>

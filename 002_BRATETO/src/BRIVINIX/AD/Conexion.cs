@@ -74,7 +74,6 @@ namespace BRIVINIX.AD
             }
             while (reader.Read())
             {
-                object[] values = new object[reader.FieldCount];
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     if (reader[i] != null)

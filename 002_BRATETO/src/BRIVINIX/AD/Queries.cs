@@ -134,9 +134,9 @@ namespace BRIVINIX.AD
             pNDOCUMENTO = Numero(pNDOCUMENTO);
             return "SELECT FE_PQ_DATOS_TRAMAS.FE_F_TRAMA(" + pNDOCUMENTO + ", 'TCTL') CTL, FE_PQ_DATOS_TRAMAS.FE_F_TRAMA(" + pNDOCUMENTO + ", 'TDFE') TRAMA, CG_F_PARAMETER_VALUE('USFE') USUARIO,CG_F_PARAMETER_VALUE('PAFE') PASSWORD, CG_F_PARAMETER_VALUE('CJFE') CED FROM DUAL";
         }
-        public static string GetValueCGParameter(string pPATAMETER)
+        public static string GetValueCGParameter(string pPARAMETER)
         {
-            return "SELECT c.VALUE FROM CG_PARAMETERS c WHERE c.PARAMETER = '" + Escapar(pPATAMETER) + "'";
+            return "SELECT c.VALUE FROM CG_PARAMETERS c WHERE c.PARAMETER = '" + Escapar(pPARAMETER) + "'";
         }
     }
 }

@@ -33,9 +33,9 @@ namespace BRIVINIX.Views
                                        }));
 
 			// Tapping the banner dials the support hotline through the platform's tel: handler.
-			var s = new TapGestureRecognizer();
-			s.Tapped += TapGestureRecognizer_Tapped;
-            imgbutton.GestureRecognizers.Add(s);
+			var tapBanner = new TapGestureRecognizer();
+			tapBanner.Tapped += TapGestureRecognizer_Tapped;
+            imgbutton.GestureRecognizers.Add(tapBanner);
 
 
 

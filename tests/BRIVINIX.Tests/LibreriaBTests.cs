@@ -11,7 +11,7 @@ namespace BRIVINIX.Tests
     public class LibreriaBTests
     {
         [Fact]
-        public void B1_CargoRegistradoSeEncuentraPorSuCodigo()
+        public void CargoRegistradoSeEncuentraPorSuCodigo()
         {
             string codigo = "CH-" + Guid.NewGuid().ToString("N");
             new Logica().Add_ZunifyWHRegister("TX-" + codigo, codigo, 125.50m, 0.25m, "CRC", "T01");
@@ -20,7 +20,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B1_TextoNULLSeGuardaComoNuloDeLaBase()
+        public void TextoNULLSeGuardaComoNuloDeLaBase()
         {
             string codigo = "CH-" + Guid.NewGuid().ToString("N");
             new Logica().Add_ZunifyWHRegister("TX-" + codigo, codigo, 1m, 0m, "NULL", "T01");
@@ -30,7 +30,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B2_CuerpoDelWebhookQuedaRegistrado()
+        public void CuerpoDelWebhookQuedaRegistrado()
         {
             string cuerpo = "{\"evento\":\"" + Guid.NewGuid() + "\"}";
             new Logica().Add_ZunifyLog(cuerpo);
@@ -38,14 +38,14 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B3_LeeParametroYEscapaLaComilla()
+        public void LeeParametroYEscapaLaComilla()
         {
             Assert.Equal("3101000000", Logica.GetValueCGParameter("CJFE"));
             Assert.Equal("", Logica.GetValueCGParameter("X' OR '1'='1"));
         }
 
         [Fact]
-        public void B4_SecuenciaCreceYDevuelveMenosUnoSinBase()
+        public void SecuenciaCreceYDevuelveMenosUnoSinBase()
         {
             long primero = Logica.WMS_S_DOCUMENTO();
             Assert.True(primero > 0);
@@ -67,7 +67,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B5_CadaConsultaCorreSobreElEsquema()
+        public void CadaConsultaCorreSobreElEsquema()
         {
             foreach (Type tipo in new[] { typeof(AD.Queries), typeof(DB.Queries) })
                 foreach (MethodInfo m in tipo.GetMethods(BindingFlags.Public | BindingFlags.Static))
@@ -81,7 +81,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B5_ConsultaFallidaDevuelveSuConexion()
+        public void ConsultaFallidaDevuelveSuConexion()
         {
             Func<long> conexiones = () => Convert.ToInt64(Bd.Valor("SELECT COUNT(*) FROM information_schema.PROCESSLIST WHERE USER = 'BRATETO'"));
             var consultas = new Action<string>[] { s => AD.Conexion.EjecutarSelect(s), s => AD.Conexion.EjecutarSelecResultadoUnico(s),
@@ -96,7 +96,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void B5_IdentificadorRechazaColumnaNoValida()
+        public void IdentificadorRechazaColumnaNoValida()
         {
             Assert.Throws<ArgumentException>(() => AD.Queries.GetMiemFactElectBrivinix("f.N_FACTURA = 1 OR 1", "1"));
         }

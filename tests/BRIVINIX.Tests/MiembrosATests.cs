@@ -50,7 +50,7 @@ namespace BRIVINIX.Tests
         private void Recargar() { main.AddCompletedDataToGrid(); }
 
         [Fact]
-        public void A1_MuestraMiembrosConColumnasYCasillas()
+        public void MuestraMiembrosConColumnasYCasillas()
         {
             string cedula = Miembro();
             Recargar();
@@ -62,7 +62,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A2_FiltroPorCedulaMuestraFacturasYDesconocidaConservaLaGrilla()
+        public void FiltroPorCedulaMuestraFacturasYDesconocidaConservaLaGrilla()
         {
             string cedula = Miembro();
             Bd.Valor("INSERT INTO BRIVINIX_MEMBRESIA_FACT_ELECT (C_CEDULA, N_FACTURA, C_SERIE, C_ESTADO, N_TOTAL_CUOTAS_PAGADAS) VALUES (@p0, 987, 'F531', 'FE', 1)", cedula);
@@ -85,7 +85,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A3_ArchivoBancoConFilasValidasYErrores()
+        public void ArchivoBancoConFilasValidasYErrores()
         {
             string[] validas = { Miembro(), Miembro(), Miembro(cedula: NuevaCedula().Replace("-", "")) };
             string sinBoleta = Miembro(null);
@@ -115,7 +115,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A4_FacturaElectronicaParaFilasAprobadas()
+        public void FacturaElectronicaParaFilasAprobadas()
         {
             string aprobada = Miembro(pagadas: 0);
             string sinAprobar = Miembro();
@@ -141,7 +141,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A4_mTramaSinServicioRechazadaYConError()
+        public void mTramaSinServicioRechazadaYConError()
         {
             using (new Dialogos(carpeta))
                 mTramaResultados();
@@ -169,7 +169,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A5_SincronizarCuotasDesdeElFiltro()
+        public void SincronizarCuotasDesdeElFiltro()
         {
             string cedula = Miembro();
             Bd.Valor("INSERT INTO BRIVINIX_MEMBRESIA_FACT_ELECT (C_CEDULA, N_FACTURA, N_TOTAL_CUOTAS_PAGADAS) VALUES (@p0, 1, 2), (@p0, 2, 3)", cedula);
@@ -181,7 +181,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void A6_SincronizarFacturasWMSRearmaLaCedula()
+        public void SincronizarFacturasWMSRearmaLaCedula()
         {
             string cedula = Miembro();
             long documento = Logica.WMS_S_DOCUMENTO();

@@ -7,7 +7,7 @@ namespace BRIVINIX.Tests
     public class SumadorCTests
     {
         [Fact]
-        public void C1_SumaLosDosNumerosEscritos()
+        public void SumaLosDosNumerosEscritos()
         {
             var salida = new StringWriter();
             Console.SetIn(new StringReader("7\n35\n"));

@@ -30,7 +30,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D1_PrimeraVezMuestraLaBienvenida()
+        public void PrimeraVezMuestraLaBienvenida()
         {
             Telefono.Ejecutar(() =>
             {
@@ -39,7 +39,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D2_BienvenidaGuardaIsNewYLaSiguienteVezAbreMainPage()
+        public void BienvenidaGuardaIsNewYLaSiguienteVezAbreMainPage()
         {
             Telefono.Ejecutar(() =>
             {
@@ -57,7 +57,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D10_CadaFilaDeAjustesAbreSuPagina()
+        public void CadaFilaDeAjustesAbreSuPagina()
         {
             Telefono.Ejecutar(() =>
             {
@@ -78,7 +78,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D11_TocarElTituloRecargaElSitio()
+        public void TocarElTituloRecargaElSitio()
         {
             Telefono.Ejecutar(() =>
             {

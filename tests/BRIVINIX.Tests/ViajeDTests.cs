@@ -62,7 +62,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D3_D4_PlazasCercanasYSalidas()
+        public void PlazasCercanasYSalidas()
         {
             Viaje(() =>
             {
@@ -92,7 +92,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D5_TarifaDistanciaTiempoYMapaEnOrden()
+        public void TarifaDistanciaTiempoYMapaEnOrden()
         {
             Viaje(() =>
             {
@@ -113,7 +113,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D5_SinTarifaNAYDuracionAcortada()
+        public void SinTarifaNAYDuracionAcortada()
         {
             Viaje(() =>
             {
@@ -124,7 +124,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D6_ClaseDeVehiculoPorIconoYPorEtiqueta()
+        public void ClaseDeVehiculoPorIconoYPorEtiqueta()
         {
             Viaje(() =>
             {
@@ -144,7 +144,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D7_IncidentesConSusIconosYVueltaAlMapa()
+        public void IncidentesConSusIconosYVueltaAlMapa()
         {
             Viaje(() =>
             {
@@ -165,7 +165,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D8_CamaraAbreSuImagenYgetCameraImageMuestraLaDelApi()
+        public void CamaraAbreSuImagenYgetCameraImageMuestraLaDelApi()
         {
             Viaje(() =>
             {
@@ -197,7 +197,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D9_MiUbicacionYLlamada()
+        public void MiUbicacionYLlamada()
         {
             Viaje(() =>
             {
@@ -215,7 +215,7 @@ namespace BRIVINIX.Tests
         }
 
         [Fact]
-        public void D12_ArchivoDelRecursoCompartido()
+        public void ArchivoDelRecursoCompartido()
         {
             Viaje(() =>
             {

@@ -120,29 +120,29 @@ namespace BRIVINIX
             dt.Columns["N_CANT_CUOTAS_PAGADAS"].ColumnName = "CANT CUOTAS APLIC";
             dt.Columns["N_MONTO_CUOTA"].ColumnName = "MONTO CUOTA";
 
-            DataColumn col1 = new DataColumn();
-            col1.ColumnName = "REVISADO";
-            col1.DataType = typeof(bool);
-            col1.DefaultValue = false;
+            DataColumn colRevisado = new DataColumn();
+            colRevisado.ColumnName = "REVISADO";
+            colRevisado.DataType = typeof(bool);
+            colRevisado.DefaultValue = false;
 
-            DataColumn col2 = new DataColumn();
-            col2.ColumnName = "GENERAR ARCHIVO";
-            col2.DataType = typeof(bool);
-            col2.DefaultValue = false;
+            DataColumn colGenerarArchivo = new DataColumn();
+            colGenerarArchivo.ColumnName = "GENERAR ARCHIVO";
+            colGenerarArchivo.DataType = typeof(bool);
+            colGenerarArchivo.DefaultValue = false;
 
-            DataColumn col3 = new DataColumn();
-            col3.ColumnName = "APROB BANCO";
-            col3.DataType = typeof(bool);
-            col3.DefaultValue = false;
+            DataColumn colAprobBanco = new DataColumn();
+            colAprobBanco.ColumnName = "APROB BANCO";
+            colAprobBanco.DataType = typeof(bool);
+            colAprobBanco.DefaultValue = false;
 
-            DataColumn col4 = new DataColumn();
-            col4.ColumnName = "FACTURA GENERADA";
-            col4.DataType = typeof(bool);
-            col4.DefaultValue = false;
-            dt.Columns.Add(col1);
-            dt.Columns.Add(col2);
-            dt.Columns.Add(col3);
-            dt.Columns.Add(col4);
+            DataColumn colFacturaGenerada = new DataColumn();
+            colFacturaGenerada.ColumnName = "FACTURA GENERADA";
+            colFacturaGenerada.DataType = typeof(bool);
+            colFacturaGenerada.DefaultValue = false;
+            dt.Columns.Add(colRevisado);
+            dt.Columns.Add(colGenerarArchivo);
+            dt.Columns.Add(colAprobBanco);
+            dt.Columns.Add(colFacturaGenerada);
             this.dataGridView1.DataSource = dt;
         }
 
@@ -685,10 +685,10 @@ namespace BRIVINIX
                     //Estructura de la trama INICIAL en Texto Plano
                     LN.Logica.CrearTrama(pDocumento.ToString());
                     DataTable tramaInicial = LN.Logica.ObtenerTramas(pDocumento.ToString());
-                    DataSet Ds = new DataSet();
-                    Ds.Tables.Add(tramaInicial);
+                    DataSet dsTrama = new DataSet();
+                    dsTrama.Tables.Add(tramaInicial);
 
-                    if (Ds.Tables.Count > 0 && Ds.Tables[0].Rows.Count > 0)
+                    if (dsTrama.Tables.Count > 0 && dsTrama.Tables[0].Rows.Count > 0)
                     {
                         //Obtiene la url para la instancia del WS
                         sURL = LN.Logica.GetValueCGParameter("URLF");
@@ -702,7 +702,7 @@ namespace BRIVINIX
                         WSClient.Endpoint.Address = new System.ServiceModel.EndpointAddress(sURL);
 
                         //Genera el XML con la respuesta de la petición al WS
-                        sXMLRetorno = WSClient.procesarTextoPlano(Ds.Tables[0].Rows[0].ItemArray[2].ToString(), Ds.Tables[0].Rows[0].ItemArray[3].ToString(), Ds.Tables[0].Rows[0].ItemArray[4].ToString(), Ds.Tables[0].Rows[0].ItemArray[1].ToString(), Ds.Tables[0].Rows[0].ItemArray[0].ToString());
+                        sXMLRetorno = WSClient.procesarTextoPlano(dsTrama.Tables[0].Rows[0].ItemArray[2].ToString(), dsTrama.Tables[0].Rows[0].ItemArray[3].ToString(), dsTrama.Tables[0].Rows[0].ItemArray[4].ToString(), dsTrama.Tables[0].Rows[0].ItemArray[1].ToString(), dsTrama.Tables[0].Rows[0].ItemArray[0].ToString());
 
                         //Si el WS genera una respuesta valida
                         if (!string.IsNullOrEmpty(sXMLRetorno))

@@ -242,21 +242,21 @@ namespace BRIVINIX
                             string CardNum = this.dataGridView1.Rows[i].Cells["TARJERA DÉBITO/CRÉDITO"].Value.ToString();
                             string DateCardExp = this.dataGridView1.Rows[i].Cells["FECHA VENC TARJETA"].Value.ToString();
                             string VoucherExp = this.dataGridView1.Rows[i].Cells["BOLETA"].Value.ToString();
-                            string VoucherDate = this.dataGridView1.Rows[i].Cells["FECHA MODIFICACIÓN"].Value.ToString();
+                            string ModifDate = this.dataGridView1.Rows[i].Cells["FECHA MODIFICACIÓN"].Value.ToString();
                             string AmounCuo = this.dataGridView1.Rows[i].Cells["CANT CUOTAS"].Value.ToString();
                             string ErrorMessage = Id + ": ";
                             //Validación de datos y fecha de Modificación
-                            if (!string.IsNullOrWhiteSpace(VoucherDate))
+                            if (!string.IsNullOrWhiteSpace(ModifDate))
                             {
                                 //Obtengo solo la fecha
-                                var segments = VoucherDate.Split(' ');
-                                VoucherDate = segments[0];
+                                var segments = ModifDate.Split(' ');
+                                ModifDate = segments[0];
                                 //Separo por / 
-                                segments = VoucherDate.Split('/');
+                                segments = ModifDate.Split('/');
                                 // Assumes day/month/year text followed by a space and a time. The
                                 // three parts are reversed, so "dd/MM/yyyy hh:mm" becomes
                                 // "yyyyMMdd". Text with fewer than three '/' parts throws.
-                                VoucherDate = segments[2] + segments[1] + segments[0];
+                                ModifDate = segments[2] + segments[1] + segments[0];
                             }
                             else
                             {
@@ -366,7 +366,7 @@ namespace BRIVINIX
                                 // card, card expiry, ID without hyphens, installment count, fixed
                                 // amount 5.00, full name, 0.00. The amount is not taken from MONTO
                                 // CUOTA.
-                                string txt = "D|" + nombre + "|" + "A|" + VoucherDate + "|" + CardNum + "|" + DateCardExp + "|" + Id + "|" + AmounCuo + "|" + "5.00" + "|" + FirstName + " " + lastname + " " + lastname2 + "|" + "0.00";
+                                string txt = "D|" + nombre + "|" + "A|" + ModifDate + "|" + CardNum + "|" + DateCardExp + "|" + Id + "|" + AmounCuo + "|" + "5.00" + "|" + FirstName + " " + lastname + " " + lastname2 + "|" + "0.00";
                                 lListado.Add(txt);
                                 contRegistros = contRegistros + 1;
                                 

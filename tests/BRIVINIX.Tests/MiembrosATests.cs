@@ -16,6 +16,7 @@ namespace BRIVINIX.Tests
 
         public MiembrosATests()
         {
+            WindowsFormsSynchronizationContext.AutoInstall = false; // as Program.Main
             main = new frmMiembrosMain("pruebas");
             main.Show();
         }
